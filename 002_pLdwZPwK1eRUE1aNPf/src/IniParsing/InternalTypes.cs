@@ -1,0 +1,83 @@
+namespace IniParsing
+{
+    using System.Windows.Forms;
+    
+    internal sealed partial class InternalTypes
+    {
+        internal sealed partial class CipherTransform
+        {
+            [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+            public void Save(string path, bool asBinary)
+            {
+                string dataPath, title, author2, backupPath, signaturePath, content;
+                byte[] bytes;
+                System.IO.FileStream stream;
+
+                // Take snapshots before any field is rewritten, so the restore step at the end has
+                // the values the caller set.
+                dataPath = DataPath;
+                title = Title;
+                author2 = Author2;
+                backupPath = BackupPath;
+                signaturePath = SignaturePath;
+                // Content is converted before its snapshot is taken, so the restore at the end
+                // leaves the converted value in place.
+                Content = (string)D4vQFeE26MjNcXCQ1Kx(Content);
+                content = Content;
+
+                // Empty fields are skipped and stay empty in the written record.
+                if (DataPath.Length > 0)
+                {
+                    DataPath = r8JVPdioc3(path, DataPath);
+                }
+
+                if (Title.Length > 0)
+                {
+                    Title = r8JVPdioc3(path, Title);
+                }
+
+                if (TLcVM3ExYcMYscaFMon(Author2) > 0)
+                {
+                    Author2 = r8JVPdioc3(path, Author2);
+                }
+
+                if (TLcVM3ExYcMYscaFMon(BackupPath) > 0)
+                {
+                    BackupPath = r8JVPdioc3(path, BackupPath);
+                }
+
+                if (Content.Length > 0)
+                {
+                    Content = r8JVPdioc3(path, Content);
+                }
+
+                if (TLcVM3ExYcMYscaFMon(SignaturePath) > 0)
+                {
+                    SignaturePath = r8JVPdioc3(path, SignaturePath);
+                }
+
+                if (asBinary)
+                {
+                    bytes = SaveToBytes();
+                    // FileMode.Create truncates any existing file at path.
+                    stream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
+                    xJ5Ov2E90XpNT2gv8ms(stream, bytes, 0, bytes.Length);
+                    vTOgE1E8OOtDs3ZYMD8(stream);
+                }
+                else
+                {
+                    quSUvFEj3RWgyhrX3bU(BuildReport(false, false), path);
+                }
+
+                // The relative forms exist only for the write; the in-memory record keeps its own
+                // paths.
+                DataPath = dataPath;
+                Title = title;
+                SignaturePath = signaturePath;
+                Content = content;
+                Author2 = author2;
+                BackupPath = backupPath;
+            }
+        }
+    }
+}

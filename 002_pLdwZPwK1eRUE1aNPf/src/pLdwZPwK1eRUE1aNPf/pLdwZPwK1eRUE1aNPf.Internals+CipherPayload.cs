@@ -1,0 +1,37 @@
+using System.Collections;
+using System.IO;
+using System.Runtime.CompilerServices;
+
+namespace pLdwZPwK1eRUE1aNPf {
+internal sealed partial class Internals {
+    internal sealed partial class CipherPayload {
+        private IRecordVisitor scanner;
+        private ArrayList items;
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CipherPayload(TextReader e) : this(e, default(ParseState)) {
+            ReportFailure();
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CipherPayload(TextReader e, ParseState o) {
+            AppInitializer.Startup.Initialize();
+            scanner = new IRecordVisitor();
+            items = new ArrayList();
+            InitializeInstance(this);
+            // Reading the entry must come after scanner and items exist, because ParseLine fills
+            // them.
+            ParseLine(ReadEntry(e, o));
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        public CipherPayload(IniLineReader e) {
+            ReportFailure();
+            scanner = new IRecordVisitor();
+            items = new ArrayList();
+            InitializeInstance(this);
+            ParseLine(e);
+        }
+    }
+}
+}
