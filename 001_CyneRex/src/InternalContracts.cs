@@ -92,3 +92,22 @@ internal interface IStateContainer
 {
     IFlaggedValue GetValueSource();
 }
+
+/// <summary>
+/// The identity provider's endpoints that IUriResolver knows.
+/// </summary>
+internal enum UriKey
+{
+    Token,
+}
+
+internal sealed class PrincipalInfo
+{
+}
+
+/// <summary>
+/// The form fields of one OAuth2 token request.
+/// </summary>
+internal sealed record TokenRequest(IReadOnlyDictionary<string, string> Form);
+
+internal sealed record TokenRequestSettings(string ClientId, string Scope);

@@ -36,6 +36,7 @@ namespace CyneRex.OpenMetrics.Autorization
             
             // Named client "otlpClient"; OtlpMessageHandler runs on every request made through it.
             services.AddHttpClient("otlpClient").AddHttpMessageHandler<OtlpMessageHandler>();
+            services.AddOptions<OpenTelemetry.Exporter.OtlpExporterOptions>().Configure<System.Net.Http.IHttpClientFactory>((otlp, factory) => otlp.HttpClientFactory = () => factory.CreateClient("otlpClient"));
             return services;
         }
     }
