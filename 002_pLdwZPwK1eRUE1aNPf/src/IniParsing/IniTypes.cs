@@ -4,12 +4,29 @@ using System.Text;
 using System.Linq;
 using System.Collections;
 
-namespace IniParsing
+namespace pLdwZPwK1eRUE1aNPf
 {
-    internal sealed partial class IniTypes
+    internal sealed partial class LicenseCore
     {
         internal sealed partial class LicenseRecord
         {
+            /// <summary>
+            /// Fields are looked up both by key and by position in this one collection.
+            /// </summary>
+            private OrderedDictionary entries = new OrderedDictionary();
+            private string sectionName = "";
+            private string defaultValue;
+            private int updateCount;
+
+            /// <summary>
+            /// Create a new LicenseRecord instance
+            /// </summary>
+            public LicenseRecord(string name, string source)
+            {
+                this.sectionName = name;
+                this.defaultValue = source;
+            }
+
             /// <summary>
             /// The section's default value starts as null.
             /// </summary>
@@ -158,7 +175,7 @@ namespace IniParsing
             {
                 sectionTable.CopyTo(e, o);
             }
-            public void CopyToSectionArray(IniTypes.LicenseRecord[] e, int o)
+            public void CopyToSectionArray(LicenseCore.LicenseRecord[] e, int o)
             {
                 ((ICollection)sectionTable).CopyTo(e, o);
             }
@@ -175,7 +192,7 @@ namespace IniParsing
         {
             private int indentLevel;
             private bool isQuoting;
-            private IniTypes.WriterState state;
+            private LicenseCore.WriterState state;
             private char indent;
             private char marker;
             private TextWriter writer;

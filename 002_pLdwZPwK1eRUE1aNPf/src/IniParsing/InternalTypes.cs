@@ -1,8 +1,8 @@
-namespace IniParsing
+namespace pLdwZPwK1eRUE1aNPf
 {
     using System.Windows.Forms;
     
-    internal sealed partial class InternalTypes
+    internal sealed partial class LicenseCore
     {
         internal sealed partial class CipherTransform
         {
@@ -28,32 +28,32 @@ namespace IniParsing
                 // Empty fields are skipped and stay empty in the written record.
                 if (DataPath.Length > 0)
                 {
-                    DataPath = r8JVPdioc3(path, DataPath);
+                    DataPath = MakeRelativeToBase(path, DataPath);
                 }
 
                 if (Title.Length > 0)
                 {
-                    Title = r8JVPdioc3(path, Title);
+                    Title = MakeRelativeToBase(path, Title);
                 }
 
-                if (TLcVM3ExYcMYscaFMon(Author2) > 0)
+                if (GetTextLength(Author2) > 0)
                 {
-                    Author2 = r8JVPdioc3(path, Author2);
+                    Author2 = MakeRelativeToBase(path, Author2);
                 }
 
-                if (TLcVM3ExYcMYscaFMon(BackupPath) > 0)
+                if (GetTextLength(BackupPath) > 0)
                 {
-                    BackupPath = r8JVPdioc3(path, BackupPath);
+                    BackupPath = MakeRelativeToBase(path, BackupPath);
                 }
 
                 if (Content.Length > 0)
                 {
-                    Content = r8JVPdioc3(path, Content);
+                    Content = MakeRelativeToBase(path, Content);
                 }
 
-                if (TLcVM3ExYcMYscaFMon(SignaturePath) > 0)
+                if (GetTextLength(SignaturePath) > 0)
                 {
-                    SignaturePath = r8JVPdioc3(path, SignaturePath);
+                    SignaturePath = MakeRelativeToBase(path, SignaturePath);
                 }
 
                 if (asBinary)
@@ -61,8 +61,8 @@ namespace IniParsing
                     bytes = SaveToBytes();
                     // FileMode.Create truncates any existing file at path.
                     stream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
-                    xJ5Ov2E90XpNT2gv8ms(stream, bytes, 0, bytes.Length);
-                    vTOgE1E8OOtDs3ZYMD8(stream);
+                    WriteStream(stream, bytes, 0, bytes.Length);
+                    CloseStream(stream);
                 }
                 else
                 {

@@ -1,7 +1,7 @@
 using System.Security.Cryptography;
 
-namespace IniParsing {
-	internal sealed partial class Internals {
+namespace pLdwZPwK1eRUE1aNPf {
+	internal sealed partial class LicenseCore {
 		internal sealed partial class CipherTransform {
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal void Wipe() {

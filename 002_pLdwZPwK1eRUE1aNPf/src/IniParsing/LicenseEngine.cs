@@ -1,4 +1,5 @@
 using System;
+using dufOQLVV1RChLJ7BUS;
 using System.Collections;
 using System.IO;
 using System.IO.Compression;
@@ -18,9 +19,9 @@ using System.Linq;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
 
-namespace IniParsing
+namespace pLdwZPwK1eRUE1aNPf
 {
-	internal sealed partial class LicenseEngine
+	internal sealed partial class LicenseCore
 	{
 		internal sealed partial class CipherTransform
 		{
@@ -36,16 +37,16 @@ namespace IniParsing
 				// length.
 				file.Position = 0L;
 				byte[] raw = new byte[GetStreamLength(file)];
-				ReadFromStream(file, raw, 0, raw.Length);
+				ReadStream(file, raw, 0, raw.Length);
 				CloseStream(file);
 				byte[] data = raw;
 				MemoryStream source = new MemoryStream();
 				source.Write(data, 0, data.Length);
-				LicenseEngine engine = new LicenseEngine();
+				LicenseCore engine = new LicenseCore();
 				byte[] decrypted = (byte[])DecryptWith(engine, source, true);
 				MemoryStream buffer = new MemoryStream(decrypted.Length);
 				SetStreamPosition(buffer, 0L);
-				WriteToStream(buffer, decrypted, 0, decrypted.Length);
+				WriteStream(buffer, decrypted, 0, decrypted.Length);
 				SetStreamPosition(buffer, 0L);
 				CipherPayload payload = new CipherPayload(buffer);
 				CloseStream(buffer);
@@ -87,12 +88,12 @@ namespace IniParsing
 			{
 				byte[] input = data;
 				MemoryStream source = new MemoryStream();
-				WriteToStream(source, input, 0, input.Length);
-				LicenseEngine engine = new LicenseEngine();
-				byte[] decrypted = engine.DecryptStreamWithKeys(source, true);
+				WriteStream(source, input, 0, input.Length);
+				LicenseCore engine = new LicenseCore();
+				byte[] decrypted = engine.DecryptStreamToBytes(source, true);
 				MemoryStream buffer = new MemoryStream(decrypted.Length);
 				buffer.Position = 0L;
-				WriteToStream(buffer, decrypted, 0, decrypted.Length);
+				WriteStream(buffer, decrypted, 0, decrypted.Length);
 				buffer.Position = 0L;
 				CipherPayload payload = new CipherPayload(buffer);
 				CloseStream(buffer);
@@ -109,8 +110,8 @@ namespace IniParsing
 				if (encrypted)
 				{
 					MemoryStream source = new MemoryStream();
-					WriteToStream(source, data, 0, data.Length);
-					LicenseEngine engine = new LicenseEngine();
+					WriteStream(source, data, 0, data.Length);
+					LicenseCore engine = new LicenseCore();
 					byte[] decrypted = (byte[])DecryptWith(engine, source, true);
 					MemoryStream buffer = new MemoryStream(decrypted.Length);
 					SetStreamPosition(buffer, 0L);
@@ -149,12 +150,12 @@ namespace IniParsing
 					return;
 				}
 				MemoryStream plainSource = new MemoryStream();
-				WriteToStream(plainSource, data, 0, data.Length);
-				LicenseEngine plainEngine = new LicenseEngine();
+				WriteStream(plainSource, data, 0, data.Length);
+				LicenseCore plainEngine = new LicenseCore();
 				byte[] plain = (byte[])DecryptWith(plainEngine, plainSource, true);
 				MemoryStream plainBuffer = new MemoryStream(plain.Length);
 				plainBuffer.Position = 0L;
-				WriteToStream(plainBuffer, plain, 0, plain.Length);
+				WriteStream(plainBuffer, plain, 0, plain.Length);
 				SetStreamPosition(plainBuffer, 0L);
 				CipherPayload plainPayload = new CipherPayload(plainBuffer);
 				CloseStream(plainBuffer);
@@ -170,12 +171,12 @@ namespace IniParsing
 			public CipherPayload OpenDecryptedStream(byte[] data)
 			{
 				MemoryStream source = new MemoryStream();
-				WriteToStream(source, data, 0, data.Length);
-				LicenseEngine engine = new LicenseEngine();
+				WriteStream(source, data, 0, data.Length);
+				LicenseCore engine = new LicenseCore();
 				byte[] decrypted = (byte[])DecryptWith(engine, source, true);
 				MemoryStream buffer = new MemoryStream(decrypted.Length);
 				SetStreamPosition(buffer, 0L);
-				WriteToStream(buffer, decrypted, 0, decrypted.Length);
+				WriteStream(buffer, decrypted, 0, decrypted.Length);
 				SetStreamPosition(buffer, 0L);
 				return new CipherPayload(buffer);
 			}
@@ -193,7 +194,7 @@ namespace IniParsing
 					FileStream file = new FileStream(path, FileMode.Open, FileAccess.Read);
 					file.Position = 0L;
 					byte[] data = new byte[GetStreamLength(file)];
-					ReadFromStream(file, data, 0, data.Length);
+					ReadStream(file, data, 0, data.Length);
 					CloseStream(file);
 					LoadVerified(data, encrypted, owner);
 				}
@@ -337,13 +338,13 @@ namespace IniParsing
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static void ApplyValues(object record, object first, object second, object third)
 			{
-				((LicenseRecord)record).SetValues((string)first, (string)second, (string)third);
+				((LicenseRecord)record).SetValue((string)first, (string)second, (string)third);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static object CreateHandle(object calls)
 			{
-				return ((ForwardingCalls)calls).CreateProvider();
+				return ((ForwardingCalls)calls).GetRsaProvider();
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -394,7 +395,7 @@ namespace IniParsing
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static void ApplyTo(object visitor, object record)
 			{
-				((IRecordVisitor)visitor).Visit((LicenseRecord)record);
+				((IRecordVisitor)visitor).AddSection((LicenseRecord)record);
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -5,10 +5,25 @@ using dufOQLVV1RChLJ7BUS;
 
 namespace pLdwZPwK1eRUE1aNPf
 {
-    internal sealed partial class IniParsing
+    internal sealed partial class LicenseCore
     {
         internal partial class IndentedWriter : IDisposable
         {
+            /// <summary>
+            /// Writes through the given writer: comments start with ';', keys and values are
+            /// separated by '='.
+            /// </summary>
+            public IndentedWriter(TextWriter textWriter)
+            {
+                writer = textWriter;
+                baseStream = textWriter is StreamWriter ? (Stream)GetStreamWriterBaseStream(textWriter) : null;
+                newLine = textWriter.NewLine;
+                lineBuffer = new StringBuilder();
+                indent = ';';
+                marker = '=';
+                state = WriterState.Start;
+            }
+
             public WriterState GetState()
             {
                 return state;

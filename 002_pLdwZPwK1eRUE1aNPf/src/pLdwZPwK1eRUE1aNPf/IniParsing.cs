@@ -4,7 +4,7 @@ using System.Management;
 
 namespace pLdwZPwK1eRUE1aNPf
 {
-    internal sealed partial class IniParsing
+    internal sealed partial class LicenseCore
     {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

@@ -1,10 +1,11 @@
 using System;
+using dufOQLVV1RChLJ7BUS;
 using System.IO;
 using System.Runtime.InteropServices;
 using System.Security.Cryptography;
 
 namespace pLdwZPwK1eRUE1aNPf {
-    internal sealed partial class Internals {
+    internal sealed partial class LicenseCore {
 
         internal partial class DiskSerialReader {
             /// <summary>
@@ -20,12 +21,12 @@ namespace pLdwZPwK1eRUE1aNPf {
 
                 const int maxDrives = 16;
 
-                Internals.StoragePropertyQuery query;
+                LicenseCore.StoragePropertyQuery query;
                 uint querySize = 0;
                 IntPtr queryBuffer = IntPtr.Zero;
                 IntPtr outputBuffer = IntPtr.Zero;
                 uint bytesReturned = 0;
-                Internals.StorageDeviceDescriptor descriptor;
+                LicenseCore.StorageDeviceDescriptor descriptor;
                 long bufferAddress = 0;
                 string serialNumber = null;
 
@@ -53,9 +54,9 @@ namespace pLdwZPwK1eRUE1aNPf {
                         if (HandleToInt(driveHandle) != -1) {
                             // The query asks for the standard device descriptor of the drive
                             // itself, and the serial offset is taken from that descriptor.
-                            query = default(Internals.StoragePropertyQuery);
-                            query.PropertyId = Internals.StoragePropertyId.StorageDeviceProperty;
-                            query.QueryType = Internals.StorageQueryType.PropertyStandardQuery;
+                            query = default(LicenseCore.StoragePropertyQuery);
+                            query.PropertyId = LicenseCore.StoragePropertyId.StorageDeviceProperty;
+                            query.QueryType = LicenseCore.StorageQueryType.PropertyStandardQuery;
                             // The query size comes from the marshalled layout, not from a fixed
                             // number, so the buffer always matches the structure the driver reads.
                             querySize = (uint)GetMarshalSize(Type.GetTypeFromHandle(GetTypeHandleFromToken(33554504)));
@@ -68,7 +69,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                             // trailing strings must fit in it, or the call fails and this drive is
                             // passed over.
                             if (DeviceIoControl(driveHandle, IoctlStorageQueryProperty, queryBuffer, querySize, outputBuffer, 1024, ref bytesReturned, IntPtr.Zero)) {
-                                descriptor = (Internals.StorageDeviceDescriptor)ReadStructure(outputBuffer, GetTypeFromHandle(GetTypeHandleFromToken(33554503)));
+                                descriptor = (LicenseCore.StorageDeviceDescriptor)ReadStructure(outputBuffer, GetTypeFromHandle(GetTypeHandleFromToken(33554503)));
                                 // The offset for StorageDeviceDescriptor.SerialNumberOffset is used (as opposed to reading memory past the struct) as IntPtr has a different size on 32- and 64-bit systems.
                                 bufferAddress = outputBuffer.ToInt64();
                                 serialNumber = string.Empty;
@@ -205,7 +206,7 @@ namespace pLdwZPwK1eRUE1aNPf {
 
         internal sealed partial class ForwardingCalls {
 
-            private Internals.HashComparer rsaProvider;
+            private LicenseCore.HashComparer rsaProvider;
             private byte[] keyBytes;
             private string keyXml;
             private bool isLoaded;
@@ -224,7 +225,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                     // The key is always 32 bytes, matching the raw sizes accepted by the loaders.
                     keyBytes = new byte[32];
                     rng.GetBytes(keyBytes);
-                    rsaProvider = new Internals.HashComparer();
+                    rsaProvider = new LicenseCore.HashComparer();
                     isLoaded = false;
                 } catch {
                 }
@@ -268,7 +269,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                             // it, and the key bytes already decoded stay in place.
                             keyBytes = Convert.FromBase64String(parts[0]);
                             keyXml = parts[1];
-                            rsaProvider = new Internals.HashComparer();
+                            rsaProvider = new LicenseCore.HashComparer();
                             LoadXmlKey(GetRsaProvider(), keyXml);
                             // If the loaded XML differs in length from the public-only export, it
                             // is taken to hold private parts, and the stored XML is replaced with
@@ -302,7 +303,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                             keyBytes = new byte[32];
                             FillRandomBytes(rng, keyBytes);
 
-                            rsaProvider = new Internals.HashComparer();
+                            rsaProvider = new LicenseCore.HashComparer();
                             isLoaded = false;
                         } else if (GetTextLength(text) == 32) {
                             keyBytes = new byte[32];
@@ -326,7 +327,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                             keyBytes = Convert.FromBase64String(parts[0]);
                             keyXml = parts[1];
 
-                            rsaProvider = new Internals.HashComparer();
+                            rsaProvider = new LicenseCore.HashComparer();
                             GetRsaProvider().FromXmlString(keyXml);
                             if (GetTextLength(keyXml) != GetTextLength(ToXmlKey(GetRsaProvider(), false))) {
                                 keyXml = (string)ToXmlKey(GetRsaProvider(), true);
@@ -340,7 +341,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                         keyBytes = new byte[32];
                         FillRandomBytes(fallbackRng, keyBytes);
 
-                        rsaProvider = new Internals.HashComparer();
+                        rsaProvider = new LicenseCore.HashComparer();
 
                         LoadXmlKey(GetRsaProvider(), keyXml);
                         isLoaded = false;
@@ -356,7 +357,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                     try {
                         // The output uses the same base64, separator, XML layout that LoadFromFile
                         // and LoadFromText read back.
-                        writer.Write((string)ConcatThree(ToBase64Text(keyBytes), ResolveText(2460), keyXml));
+                        writer.Write((string)ConcatThree(ToBase64Text(keyBytes), ResolveString(2460), keyXml));
                     } finally {
                         if (writer != null) {
                             DisposeObject(writer);
@@ -378,7 +379,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                 try {
                     // Exports only the public RSA parts, so this text carries no private key. If
                     // the export fails, only the base64 key is returned.
-                    return (string)ConcatThree(ToBase64Text(keyBytes), ResolveText(2460), ToXmlKey(GetRsaProvider(), false));
+                    return (string)ConcatThree(ToBase64Text(keyBytes), ResolveString(2460), ToXmlKey(GetRsaProvider(), false));
                 } catch {
                     return (string)ToBase64Text(keyBytes);
                 }
@@ -430,7 +431,7 @@ namespace pLdwZPwK1eRUE1aNPf {
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            public ForwardingCalls(Internals.HashComparer provider) {
+            public ForwardingCalls(LicenseCore.HashComparer provider) {
                 AppInitializer.Startup.Run();
                 keyBytes = new byte[0];
                 keyXml = "";
@@ -451,12 +452,12 @@ namespace pLdwZPwK1eRUE1aNPf {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.SpecialName]
-            public Internals.HashComparer GetRsaProvider() {
+            public LicenseCore.HashComparer GetRsaProvider() {
                 // Lazily creates a provider so that callers always get a non-null value unless
                 // construction throws.
                 try {
                     if (rsaProvider == null) {
-                        rsaProvider = new Internals.HashComparer();
+                        rsaProvider = new LicenseCore.HashComparer();
                     }
                 } catch {
                 }
@@ -466,12 +467,12 @@ namespace pLdwZPwK1eRUE1aNPf {
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
             [System.Runtime.CompilerServices.SpecialName]
-            public void SetRsaProvider(Internals.HashComparer provider) {
+            public void SetRsaProvider(LicenseCore.HashComparer provider) {
                 rsaProvider = provider;
             }
 
             [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-            internal static bool VerifySignature(Internals.HashComparer provider, byte[] data, byte[] signature) {
+            internal static bool VerifySignature(LicenseCore.HashComparer provider, byte[] data, byte[] signature) {
                 try {
                     return MatchesBytes(provider, data, signature);
                 } catch {

@@ -35,7 +35,7 @@ namespace pLdwZPwK1eRUE1aNPf
         ExpectedSuffix = ExpectedSuffix.ToUpper();
         try
         {
-          string str = LicenseCore.NestedSource.GetIdentifier();
+          string str = LicenseCore.NestedSource.GetFirstAdapterAddress();
           // Only a 12-character identifier counts, and only when it differs from string 1710. Null
           // or other lengths are dropped silently.
           if (str != null && GetStringLength((object) str) == 12 && StringNotEquals((object) str, LookupString(1710)))

@@ -19,11 +19,11 @@ namespace pLdwZPwK1eRUE1aNPf
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object ForwardFlagsOne(bool first, bool second, bool third, bool fourth) { return LicenseCore.BuildFormattedText(first, second, third, fourth); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardFlagsTwo(bool first, bool second, bool third, bool fourth) { return LicenseCore.BuildDecodedText(first, second, third, fourth); }
+			internal static object ForwardFlagsTwo(bool first, bool second, bool third, bool fourth) { return LicenseCore.BuildAssembledText(first, second, third, fourth); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardFlagsThree(bool first, bool second, bool third, bool fourth) { return LicenseCore.BuildKeyMaterial(first, second, third, fourth); }
+			internal static object ForwardFlagsThree(bool first, bool second, bool third, bool fourth) { return LicenseCore.BuildFormattedText(first, second, third, fourth); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object ForwardFlagsFour(bool first, bool second, bool third, bool fourth) { return LicenseCore.BuildKeyMaterialFallback(first, second, third, fourth); }
+			internal static object ForwardFlagsFour(bool first, bool second, bool third, bool fourth) { return LicenseCore.BuildAssembledText(first, second, third, fourth); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static void TriggerExternalRoutine() { AppInitializer.Startup.Initialize(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -69,7 +69,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static void DisposeObject(object disposable) { ((IDisposable)disposable).Dispose(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetWnjValue() { return LicenseCore.GetMachineValue(); }
+			internal static object GetWnjValue() { return LicenseCore.NestedSource.GetFirstAdapterAddress(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object QueryManagementObjects(object searcher) { return ((ManagementObjectSearcher)searcher).Get(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

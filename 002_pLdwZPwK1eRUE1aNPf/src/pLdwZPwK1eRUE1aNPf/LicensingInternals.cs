@@ -6,7 +6,7 @@ namespace pLdwZPwK1eRUE1aNPf
     using System.Runtime.Serialization;
     using System.Threading;
 
-    internal sealed partial class LicensingInternals
+    internal sealed partial class LicenseCore
     {
         [Serializable]
         internal sealed partial class IniParseException : SystemException
@@ -72,6 +72,23 @@ namespace pLdwZPwK1eRUE1aNPf
                 : base(info, context)
             {
             }
+
+            public IniParseException(IniLineReader line, string message)
+                : base(message)
+            {
+                this.failedLine = line;
+                this.reason = message;
+            }
+
+            internal static int LineNumberOf(object line)
+            {
+                return ((IniLineReader)line).GetLineNumber();
+            }
+
+            internal static int ColumnNumberOf(object line)
+            {
+                return ((IniLineReader)line).GetColumnNumber();
+            }
         }
 
         internal sealed partial class CipherPayload
@@ -79,7 +96,15 @@ namespace pLdwZPwK1eRUE1aNPf
             public CipherPayload()
             {
                 this.scanner = new IRecordVisitor();
-                this.RefxXeu9b2 = new ArrayList();
+                this.items = new ArrayList();
+            }
+
+            public CipherPayload(Stream e) : this(new StreamReader(e))
+            {
+            }
+
+            public CipherPayload(string path) : this(new StreamReader(path))
+            {
             }
 
             public IRecordVisitor Sections()
@@ -95,25 +120,25 @@ namespace pLdwZPwK1eRUE1aNPf
             public void WriteTo(TextWriter textWriter)
             {
                 IndentedWriter writer = new IndentedWriter(textWriter);
-                foreach (string line in this.RefxXeu9b2)
+                foreach (string line in this.items)
                 {
                     writer.WriteLine(line);
                 }
                 for (int i = 0; i < this.scanner.Count; i++)
                 {
                     LicenseRecord section = (LicenseRecord) this.scanner.GetSectionAt(i);
-                    writer.WriteAttribute(section.Name, section.Value());
-                    for (int j = 0; j < section.EntryCount(); j++)
+                    writer.WriteAttribute(section.Name, section.GetDefaultValue());
+                    for (int j = 0; j < section.GetEntryCount(); j++)
                     {
-                        IniEntry entry = section.GetEntry(j);
-                        switch (entry.Kind())
+                        IniEntry entry = section.GetEntryAt(j);
+                        switch (entry.GetKind())
                         {
-                            case LineKind.Entry:
-                                writer.WriteKeyValueWithType(entry.Name, entry.Value(), entry.Comment());
+                            case LineKind.Default:
+                                writer.WriteKeyValueWithType(entry.Name, entry.GetValue(), entry.GetComment());
                                 break;
 
-                            case LineKind.Comment:
-                                writer.WriteLine(entry.Comment());
+                            case LineKind.Pseudo:
+                                writer.WriteLine(entry.GetComment());
                                 break;
                         }
                     }
@@ -138,42 +163,42 @@ namespace pLdwZPwK1eRUE1aNPf
             /// </summary>
             private void ParseLine(IniLineReader reader)
             {
-                reader.SetPendingFlag(false);
+                reader.SetEndOfInput(false);
                 bool inSection = false;
                 LicenseRecord section = null;
-                while (reader.MoveNext())
+                while (reader.ReadName())
                 {
-                    switch (reader.Kind())
+                    switch (reader.GetCurrentKind())
                     {
                         case LineKind.Section:
                             inSection = true;
-                            if (this.scanner.FindSection(reader.Name) != null)
+                            if (this.scanner.GetSection(reader.Name) != null)
                             {
                                 this.scanner.RemoveSection(reader.Name);
                             }
-                            section = new LicenseRecord(reader.Name, reader.Value());
+                            section = new LicenseRecord(reader.Name, reader.GetValue());
                             this.scanner.AddSection(section);
                             break;
 
-                        case LineKind.Entry:
+                        case LineKind.Default:
                             // Relies on a section header having come first; an entry line before
                             // any header meets a null section.
-                            section.AddEntry(reader.Name, reader.Comment(), reader.Value());
+                            section.SetValue(reader.Name, reader.GetValue(), reader.GetComment());
                             break;
 
-                        case LineKind.Comment:
+                        case LineKind.Pseudo:
                             if (inSection)
                             {
-                                section.AppendLine(reader.Value());
+                                section.LogUpdate(reader.GetValue());
                             }
                             else
                             {
-                                this.RefxXeu9b2.Add(reader.Value());
+                                this.items.Add(reader.GetValue());
                             }
                             break;
                     }
                 }
-                reader.Close();
+                reader.CloseReader();
             }
 
             /// <summary>
@@ -187,12 +212,12 @@ namespace pLdwZPwK1eRUE1aNPf
                 switch (state)
                 {
                     case ParseState.Extended:
-                        reader.SetLineFlag(false);
-                        reader.SetLineMarker(true);
+                        reader.SetAtStart(false);
+                        reader.SetInEntry(true);
                         break;
 
                     case ParseState.ColonSeparated:
-                        reader.SetLineFlag(false);
+                        reader.SetAtStart(false);
                         reader.SetSeparators(new char[] { ':' });
                         break;
                 }

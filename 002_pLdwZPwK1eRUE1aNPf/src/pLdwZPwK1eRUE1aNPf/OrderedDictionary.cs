@@ -4,7 +4,7 @@ using dufOQLVV1RChLJ7BUS;
 
 namespace pLdwZPwK1eRUE1aNPf
 {
-    internal sealed partial class IniParsing
+    internal sealed partial class LicenseCore
     {
         internal sealed partial class OrderedDictionary : IDictionary, ICollection, IEnumerable
         {
@@ -138,6 +138,173 @@ namespace pLdwZPwK1eRUE1aNPf
                 // with key lookups.
                 ClearHash(hashTable);
                 ClearList(entries);
+            }
+
+            public bool Contains(object key)
+            {
+                return this.hashTable.Contains(key);
+            }
+
+            public void CopyTo(Array array, int index)
+            {
+                this.hashTable.CopyTo(array, index);
+            }
+
+            public void CopyEntriesTo(DictionaryEntry[] array, int index)
+            {
+                this.hashTable.CopyTo(array, index);
+            }
+
+            public void Insert2(int index, object key, object value)
+            {
+                // An index equal to Count appends. For example, with Count 3, index 3 places the
+                // entry last. A duplicate key throws from hashTable.Add before entries changes.
+                if (index > this.Count)
+                {
+                    throw new ArgumentOutOfRangeException(ByteTransforms.Qim2yZOru(3416) as string);
+                }
+                this.hashTable.Add(key, value);
+                this.entries.Insert(index, new DictionaryEntry(key, value));
+            }
+
+            public void Remove(object key)
+            {
+                this.hashTable.Remove(key);
+                this.entries.RemoveAt(this.IndexOfKey(key));
+            }
+
+            public void RemoveAt2(int index)
+            {
+                if (index >= this.Count)
+                {
+                    throw new ArgumentOutOfRangeException(ByteTransforms.Qim2yZOru(3416) as string);
+                }
+                // The key is read from entries before RemoveAt, so hashTable drops the matching
+                // key.
+                this.hashTable.Remove(((DictionaryEntry)this.entries[index]).Key);
+                this.entries.RemoveAt(index);
+            }
+
+            public IEnumerator GetOrderedEnumerator()
+            {
+                // Enumeration walks entries, so items come back in insertion or positional order,
+                // not hash order.
+                return new HybridDictionaryEnumerator(this.entries);
+            }
+
+            IDictionaryEnumerator IDictionary.GetEnumerator()
+            {
+                return new HybridDictionaryEnumerator(this.entries);
+            }
+
+            IEnumerator IEnumerable.GetEnumerator()
+            {
+                return new HybridDictionaryEnumerator(this.entries);
+            }
+            public OrderedDictionary()
+            {
+                hashTable = new Hashtable();
+                entries = new ArrayList();
+            }
+
+            /// <summary>
+            /// Position of the key in insertion order, or -1 when it is absent.
+            /// </summary>
+            public int IndexOfKey(object key)
+            {
+                for (int i = 0; i < GetListCount(entries); i++)
+                {
+                    if (((DictionaryEntry)GetEntryAt(entries, i)).Key.Equals(key))
+                    {
+                        return i;
+                    }
+                }
+                return -1;
+            }
+
+            internal static int GetListCount(object list)
+            {
+                return ((ArrayList)list).Count;
+            }
+
+            internal static object GetEntryAt(object list, int index)
+            {
+                return ((ArrayList)list)[index];
+            }
+
+            internal static void SetListItem(object list, int index, object value)
+            {
+                ((ArrayList)list)[index] = value;
+            }
+
+            internal static void SetHashItem(object table, object key, object value)
+            {
+                ((Hashtable)table)[key] = value;
+            }
+
+            internal static bool HashContains(object table, object key)
+            {
+                return ((Hashtable)table).Contains(key);
+            }
+
+            internal static int ListAdd(object list, object value)
+            {
+                return ((ArrayList)list).Add(value);
+            }
+
+            internal static void ClearHash(object table)
+            {
+                ((Hashtable)table).Clear();
+            }
+
+            internal static void ClearList(object list)
+            {
+                ((ArrayList)list).Clear();
+            }
+        }
+
+        /// <summary>
+        /// Walks a list of DictionaryEntry items in list order.
+        /// </summary>
+        internal sealed class HybridDictionaryEnumerator : IDictionaryEnumerator
+        {
+            private readonly ArrayList entries;
+            private int position = -1;
+
+            public HybridDictionaryEnumerator(ArrayList entries)
+            {
+                this.entries = entries;
+            }
+
+            public DictionaryEntry Entry
+            {
+                get { return (DictionaryEntry)entries[position]; }
+            }
+
+            public object Key
+            {
+                get { return Entry.Key; }
+            }
+
+            public object Value
+            {
+                get { return Entry.Value; }
+            }
+
+            public object Current
+            {
+                get { return Entry; }
+            }
+
+            public bool MoveNext()
+            {
+                position++;
+                return position < entries.Count;
+            }
+
+            public void Reset()
+            {
+                position = -1;
             }
         }
     }

@@ -1,10 +1,11 @@
 using System;
+using dufOQLVV1RChLJ7BUS;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
 
 namespace pLdwZPwK1eRUE1aNPf
 {
-	internal sealed partial class SupportTypes
+	internal sealed partial class LicenseCore
 	{
 		private sealed partial class ArithmeticKernel
 		{

@@ -3,7 +3,7 @@ using System.IO;
 using System.Runtime.CompilerServices;
 
 namespace pLdwZPwK1eRUE1aNPf {
-internal sealed partial class Internals {
+internal sealed partial class LicenseCore {
     internal sealed partial class CipherPayload {
         private IRecordVisitor scanner;
         private ArrayList items;

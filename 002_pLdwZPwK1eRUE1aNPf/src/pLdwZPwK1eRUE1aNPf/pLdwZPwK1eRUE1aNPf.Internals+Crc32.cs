@@ -3,7 +3,7 @@ using System.Runtime.CompilerServices;
 using System.Text;
 
 namespace pLdwZPwK1eRUE1aNPf {
-internal sealed partial class Internals {
+internal sealed partial class LicenseCore {
     internal sealed partial class Crc32 {
         /// <summary>
         /// Lookup table of 256 entries, one per byte value, filled once by SetPolynomial.

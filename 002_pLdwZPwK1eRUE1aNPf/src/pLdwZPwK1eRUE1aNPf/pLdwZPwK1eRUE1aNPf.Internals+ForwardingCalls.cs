@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 
 namespace pLdwZPwK1eRUE1aNPf {
-internal sealed partial class Internals {
+internal sealed partial class LicenseCore {
     internal sealed partial class ForwardingCalls {
         /// <summary>
         /// These wrappers take object and cast inside, so an argument of the wrong type fails with

@@ -4,7 +4,7 @@ using System.Runtime.CompilerServices;
 using System.Text.RegularExpressions;
 
 namespace pLdwZPwK1eRUE1aNPf {
-internal sealed partial class Internals {
+internal sealed partial class LicenseCore {
     [DefaultMember("Item")]
     internal sealed partial class SettingsMap {
         private Hashtable entries;

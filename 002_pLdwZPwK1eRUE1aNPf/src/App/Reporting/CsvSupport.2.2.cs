@@ -156,67 +156,6 @@ namespace App.Reporting
                 this.entries.Clear();
             }
 
-            public bool Contains(object key)
-            {
-                return this.hashIndex.Contains(key);
-            }
-
-            public void CopyTo(Array array, int index)
-            {
-                this.hashIndex.CopyTo(array, index);
-            }
-
-            public void CopyEntriesTo(DictionaryEntry[] array, int index)
-            {
-                this.hashIndex.CopyTo(array, index);
-            }
-
-            public void Insert2(int index, object key, object value)
-            {
-                // An index equal to Count appends. For example, with Count 3, index 3 places the
-                // entry last. A duplicate key throws from hashIndex.Add before entries changes.
-                if (index > this.Count)
-                {
-                    throw new ArgumentOutOfRangeException(StringTable.StringLookup.c1xF64inI(3416) as string);
-                }
-                this.hashIndex.Add(key, value);
-                this.entries.Insert(index, new DictionaryEntry(key, value));
-            }
-
-            public void Remove(object key)
-            {
-                this.hashIndex.Remove(key);
-                this.entries.RemoveAt(this.IndexOfKey(key));
-            }
-
-            public void RemoveAt2(int index)
-            {
-                if (index >= this.Count)
-                {
-                    throw new ArgumentOutOfRangeException(StringTable.StringLookup.c1xF64inI(3416) as string);
-                }
-                // The key is read from entries before RemoveAt, so hashIndex drops the matching
-                // key.
-                this.hashIndex.Remove(((DictionaryEntry)this.entries[index]).Key);
-                this.entries.RemoveAt(index);
-            }
-
-            public IEnumerator GetEntryEnumerator()
-            {
-                // Enumeration walks entries, so items come back in insertion or positional order,
-                // not hash order.
-                return new CsvSupport.HybridDictionaryEnumerator(this.entries);
-            }
-
-            IDictionaryEnumerator IDictionary.GetEnumerator()
-            {
-                return new CsvSupport.HybridDictionaryEnumerator(this.entries);
-            }
-
-            IEnumerator IEnumerable.GetEnumerator()
-            {
-                return new CsvSupport.HybridDictionaryEnumerator(this.entries);
-            }
         }
     }
 }

@@ -273,11 +273,6 @@ namespace App.Reporting
 				H267scwgiYG2Yp9sEt9();
 			}
 
-			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void InitializeRuntime()
-			{
-				Bootstrap.Bootstrapper.Warmup();
-			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static object LookupString(int id)

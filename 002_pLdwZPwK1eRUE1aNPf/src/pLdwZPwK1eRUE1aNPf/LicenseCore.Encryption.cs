@@ -4,11 +4,12 @@ using System.Runtime.CompilerServices;
 using System.Security.Cryptography;
 using System.Text;
 using System.Windows.Forms;
+using dufOQLVV1RChLJ7BUS;
 
-namespace App.Reporting
+namespace pLdwZPwK1eRUE1aNPf
 {
 
-	internal sealed partial class CsvSupport
+	internal sealed partial class LicenseCore
 	{
 		private string PrimaryKey = "";
 
@@ -18,66 +19,66 @@ namespace App.Reporting
 
 		private string AlternateIv = "";
 
-		private static string CachedText01;
+		private static string SlotText01;
 
-		private static bool CachedLoaded01;
+		private static bool SlotFlag01;
 
-		private static string CachedText02;
+		private static string SlotText02;
 
-		private static bool CachedLoaded02;
+		private static bool SlotFlag02;
 
-		private static string CachedText03;
+		private static string SlotText03;
 
-		private static bool CachedLoaded03;
+		private static bool SlotFlag03;
 
-		private static string CachedText04;
+		private static string SlotText04;
 
-		private static bool CachedLoaded04;
+		private static bool SlotFlag04;
 
-		private static string CachedText05;
+		private static string SlotText05;
 
-		private static bool CachedLoaded05;
+		private static bool SlotFlag05;
 
-		private static string CachedText06;
+		private static string SlotText06;
 
-		private static bool CachedLoaded06;
+		private static bool SlotFlag06;
 
-		private static string CachedText07;
+		private static string SlotText07;
 
-		private static bool CachedLoaded07;
+		private static bool SlotFlag07;
 
-		private static string CachedText08;
+		private static string SlotText08;
 
-		private static bool CachedLoaded08;
+		private static bool SlotFlag08;
 
-		private static string CachedText09;
+		private static string SlotText09;
 
-		private static bool CachedLoaded09;
+		private static bool SlotFlag09;
 
-		private static string CachedText10;
+		private static string SlotText10;
 
-		private static bool CachedLoaded10;
+		private static bool SlotFlag10;
 
-		private static string CachedText11;
+		private static string psfaps6Dvx;
 
-		private static bool CachedLoaded11;
+		private static bool Meha7IvnNi;
 
-		private static string CachedText12;
+		private static string SlotText12;
 
-		private static bool CachedLoaded12;
+		private static bool EimaOa4NyO;
 
-		private static string CachedText13;
+		private static string SlotText13;
 
-		private static bool CachedLoaded13;
+		private static bool SlotFlag13;
 
-		private static string CachedText14;
+		private static string SlotText14;
 
-		private static bool CachedLoaded14;
+		private static bool SlotFlag14;
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal void ValidateIvLength()
 		{
-			string text = StringTable.StringLookup.c1xF64inI(436);
+			string text = ByteTransforms.Qim2yZOru(436);
 			if (text.Length == 12)
 			{
 				text = (string)ConcatStrings(text, LookupValue(488));
@@ -85,11 +86,11 @@ namespace App.Reporting
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		public CsvSupport()
+		public LicenseCore()
 		{
 			ResetSession();
 			PrimaryKey = (string)LookupValue(494);
-			KeyHex = StringTable.StringLookup.c1xF64inI(562);
+			KeyHex = ByteTransforms.Qim2yZOru(562);
 			AlternateKey = (string)LookupValue(598);
 			AlternateIv = (string)LookupValue(666);
 		}
@@ -182,7 +183,7 @@ namespace App.Reporting
 			{
 				try
 				{
-					MessageBox.Show(string.Concat(StringTable.StringLookup.c1xF64inI(702), errorLine.ToString(), (string)LookupValue(320), ex.ToString()));
+					MessageBox.Show(string.Concat(ByteTransforms.Qim2yZOru(702), errorLine.ToString(), (string)LookupValue(320), ex.ToString()));
 				}
 				catch
 				{
@@ -216,11 +217,40 @@ namespace App.Reporting
 			{
 				try
 				{
-					ShowMessage(string.Concat((string)LookupValue(702), errorLine.ToString(), StringTable.StringLookup.c1xF64inI(320), ex.ToString()));
+					ShowMessage(string.Concat((string)LookupValue(702), errorLine.ToString(), ByteTransforms.Qim2yZOru(320), ex.ToString()));
 				}
 				catch
 				{
 				}
+			}
+			return new byte[1];
+		}
+
+		/// <summary>
+		/// The inverse of EncryptBytes for a given key; the IV is the key's first block. Any
+		/// failure returns a one-byte array, as the other calls do.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		public byte[] DecryptBytes(byte[] data, byte[] key)
+		{
+			try
+			{
+				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
+				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
+				byte[] iv = new byte[symmetricAlgorithm.BlockSize / 8];
+				Array.Copy(key, iv, iv.Length);
+				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateDecryptorFor(symmetricAlgorithm, key, iv);
+				MemoryStream memoryStream = new MemoryStream();
+				CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
+				WriteStream(cryptoStream, data, 0, data.Length);
+				FlushCryptoStream(cryptoStream);
+				byte[] result = (byte[])ToByteArray(memoryStream);
+				CloseStream(memoryStream);
+				CloseStream(cryptoStream);
+				return result;
+			}
+			catch
+			{
 			}
 			return new byte[1];
 		}
@@ -248,7 +278,7 @@ namespace App.Reporting
 				{
 					array2[j] = Convert.ToByte(GetCharAt(text2, j));
 				}
-				SymmetricAlgorithm symmetricAlgorithm = StringTable.StringLookup.yUYGIGqto();
+				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
 				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptorFor(symmetricAlgorithm, array, array2);
 				MemoryStream memoryStream = new MemoryStream();
@@ -291,7 +321,7 @@ namespace App.Reporting
 				{
 					array3[i] = CharToByte(GetCharAt(text, i));
 				}
-				SymmetricAlgorithm symmetricAlgorithm = StringTable.StringLookup.yUYGIGqto();
+				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
 				ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateEncryptor(array2, array3);
 				MemoryStream memoryStream = new MemoryStream();
@@ -351,7 +381,7 @@ namespace App.Reporting
 				{
 					array[j] = CharToByte(text[j]);
 				}
-				SymmetricAlgorithm symmetricAlgorithm = StringTable.StringLookup.yUYGIGqto();
+				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
 				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateDecryptorFor(symmetricAlgorithm, array2, array);
 				MemoryStream memoryStream = new MemoryStream();
