@@ -82,9 +82,15 @@ namespace pLdwZPwK1eRUE1aNPf
 				string date = element.GetValue((string)ResolveString(10058));
 				int yearLength = ((string)ResolveString(1640)).Length;
 				int monthLength = ((string)ResolveString(1648)).Length;
-				CreatedOn = new DateTime(int.Parse(date.Substring(0, yearLength)), 1, 1)
-					.AddMonths(int.Parse(date.Substring(yearLength, monthLength)) - 1)
-					.AddDays(int.Parse(date.Substring(yearLength + monthLength)) - 1);
+				try
+				{
+					CreatedOn = new DateTime(int.Parse(date.Substring(0, yearLength)), int.Parse(date.Substring(yearLength, monthLength)), int.Parse(date.Substring(yearLength + monthLength)));
+				}
+				catch
+				{
+					// A date that these lengths do not cut into a valid one leaves CreatedOn as
+					// it was.
+				}
 				HasTitle = bool.Parse(element.GetValue((string)ResolveString(11070)));
 				IncludeHeaders = bool.Parse(element.GetValue((string)ResolveString(9860)));
 				AllowOffline = bool.Parse(element.GetValue((string)ResolveString(9898)));

@@ -19,59 +19,59 @@ namespace pLdwZPwK1eRUE1aNPf
 
 		private string AlternateIv = "";
 
-		private static string SlotText01;
+		private static string SlotText01 = "";
 
 		private static bool SlotFlag01;
 
-		private static string SlotText02;
+		private static string SlotText02 = "";
 
 		private static bool SlotFlag02;
 
-		private static string SlotText03;
+		private static string SlotText03 = "";
 
 		private static bool SlotFlag03;
 
-		private static string SlotText04;
+		private static string SlotText04 = "";
 
 		private static bool SlotFlag04;
 
-		private static string SlotText05;
+		private static string SlotText05 = "";
 
 		private static bool SlotFlag05;
 
-		private static string SlotText06;
+		private static string SlotText06 = "";
 
 		private static bool SlotFlag06;
 
-		private static string SlotText07;
+		private static string SlotText07 = "";
 
 		private static bool SlotFlag07;
 
-		private static string SlotText08;
+		private static string SlotText08 = "";
 
 		private static bool SlotFlag08;
 
-		private static string SlotText09;
+		private static string SlotText09 = "";
 
 		private static bool SlotFlag09;
 
-		private static string SlotText10;
+		private static string SlotText10 = "";
 
 		private static bool SlotFlag10;
 
-		private static string psfaps6Dvx;
+		private static string psfaps6Dvx = "";
 
 		private static bool Meha7IvnNi;
 
-		private static string SlotText12;
+		private static string SlotText12 = "";
 
 		private static bool EimaOa4NyO;
 
-		private static string SlotText13;
+		private static string SlotText13 = "";
 
 		private static bool SlotFlag13;
 
-		private static string SlotText14;
+		private static string SlotText14 = "";
 
 		private static bool SlotFlag14;
 
