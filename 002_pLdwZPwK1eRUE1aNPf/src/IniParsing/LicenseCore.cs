@@ -381,21 +381,21 @@ namespace pLdwZPwK1eRUE1aNPf
                 // Reads fixed positions 3 and 11, so the byte array from ParseBytes must have at
                 // least 12 entries or this throws IndexOutOfRangeException.
                 byte[] primaryBytes = (byte[])ParseBytes(GetEncodedBytes(Encoding.Unicode, GetPrimaryItem()));
-                text = (string)ConcatStrings(text, primaryBytes[3].ToString((string)LookupValue(996)));
-                text = (string)ConcatThree(text, primaryBytes[11].ToString((string)LookupValue(996)), ByteTransforms.GetString(990));
+                text = (string)ConcatStrings(text, primaryBytes[3].ToString((string)BoxInt(996)));
+                text = (string)ConcatThree(text, primaryBytes[11].ToString((string)BoxInt(996)), ByteTransforms.GetString(990));
             }
             else
             {
                 // When the first source is off, the text starts from a table value instead of the
                 // empty string, so later fallback steps never hash an empty text.
-                text = (string)LookupValue(1004);
+                text = (string)BoxInt(1004);
             }
 
             if (includeDefault)
             {
                 byte[] defaultBytes = (byte[])ParseBytes(GetEncodedBytes(GetUnicodeEncoding(), GetDefaultItem()));
-                text = (string)ConcatStrings(text, defaultBytes[3].ToString((string)LookupValue(996)));
-                text = (string)ConcatThree(text, defaultBytes[11].ToString((string)LookupValue(996)), LookupValue(990));
+                text = (string)ConcatStrings(text, defaultBytes[3].ToString((string)BoxInt(996)));
+                text = (string)ConcatThree(text, defaultBytes[11].ToString((string)BoxInt(996)), BoxInt(990));
             }
             else
             {
@@ -405,43 +405,43 @@ namespace pLdwZPwK1eRUE1aNPf
                 // Mixes += and ConcatStrings; both append, so the order of the appended pieces is
                 // what counts.
                 text += textBytes[15].ToString(ByteTransforms.GetString(996));
-                text = string.Concat(text, textBytes[7].ToString((string)LookupValue(996)), ByteTransforms.GetString(990));
+                text = string.Concat(text, textBytes[7].ToString((string)BoxInt(996)), ByteTransforms.GetString(990));
             }
 
             if (includeCached)
             {
                 byte[] cachedBytes = (byte[])ParseBytes(GetEncodedBytes(GetUnicodeEncoding(), GetCachedItem()));
-                text = (string)ConcatStrings(text, cachedBytes[3].ToString((string)LookupValue(996)));
-                text = (string)ConcatThree(text, cachedBytes[11].ToString((string)LookupValue(996)), LookupValue(990));
+                text = (string)ConcatStrings(text, cachedBytes[3].ToString((string)BoxInt(996)));
+                text = (string)ConcatThree(text, cachedBytes[11].ToString((string)BoxInt(996)), BoxInt(990));
             }
             else
             {
                 // Hashes the text accumulated so far, so changing any earlier step changes every
                 // later fallback byte.
                 byte[] textBytes = (byte[])ParseBytes(GetEncodedBytes(GetUnicodeEncoding(), text));
-                text = (string)ConcatStrings(text, textBytes[2].ToString((string)LookupValue(996)));
-                text = string.Concat(text, textBytes[14].ToString((string)LookupValue(996)), (string)LookupValue(990));
+                text = (string)ConcatStrings(text, textBytes[2].ToString((string)BoxInt(996)));
+                text = string.Concat(text, textBytes[14].ToString((string)BoxInt(996)), (string)BoxInt(990));
             }
 
             if (includeRoot)
             {
                 byte[] rootBytes = (byte[])ParseBytes(((Encoding)GetUnicodeEncoding()).GetBytes((string)GetRootItem()));
-                text = (string)ConcatStrings(text, rootBytes[3].ToString((string)LookupValue(996)));
-                text = string.Concat(text, rootBytes[11].ToString((string)LookupValue(996)), (string)LookupValue(990));
+                text = (string)ConcatStrings(text, rootBytes[3].ToString((string)BoxInt(996)));
+                text = string.Concat(text, rootBytes[11].ToString((string)BoxInt(996)), (string)BoxInt(990));
             }
             else
             {
                 byte[] textBytes = (byte[])ParseBytes(GetEncodedBytes(GetUnicodeEncoding(), text));
-                text = (string)ConcatStrings(text, textBytes[1].ToString((string)LookupValue(996)));
-                text = (string)ConcatThree(text, textBytes[9].ToString(ByteTransforms.GetString(996)), LookupValue(990));
+                text = (string)ConcatStrings(text, textBytes[1].ToString((string)BoxInt(996)));
+                text = (string)ConcatThree(text, textBytes[9].ToString(ByteTransforms.GetString(996)), BoxInt(990));
             }
 
             // The closing two bytes are taken from the whole text, so they depend on every section
             // before them.
             byte[] finalBytes = (byte[])ParseBytes(((Encoding)GetUnicodeEncoding()).GetBytes(text));
-            text = (string)ConcatStrings(text, finalBytes[1].ToString((string)LookupValue(996)));
+            text = (string)ConcatStrings(text, finalBytes[1].ToString((string)BoxInt(996)));
             // The final pair gets no separator, unlike the four sections above.
-            text = (string)ConcatStrings(text, finalBytes[9].ToString((string)LookupValue(996)));
+            text = (string)ConcatStrings(text, finalBytes[9].ToString((string)BoxInt(996)));
             return text;
         }
 
@@ -461,41 +461,41 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 // TransformBytes must return at least 12 bytes for indexes 3 and 11.
                 byte[] biosBytes = ByteTransforms.Transform((byte[])GetEncodedBytes(GetUnicodeEncoding(), GetBiosSerial()));
-                text += biosBytes[3].ToString((string)LookupValue(996));
-                text = (string)ConcatThree(text, biosBytes[11].ToString((string)LookupValue(996)), ByteTransforms.GetString(990));
+                text += biosBytes[3].ToString((string)BoxInt(996));
+                text = (string)ConcatThree(text, biosBytes[11].ToString((string)BoxInt(996)), ByteTransforms.GetString(990));
             }
             else
             {
-                text = (string)LookupValue(1004);
+                text = (string)BoxInt(1004);
             }
 
             if (includeDefault)
             {
                 byte[] defaultBytes = (byte[])ParseBytes(((Encoding)GetUnicodeEncoding()).GetBytes((string)GetDefaultItem()));
-                text = (string)ConcatStrings(text, defaultBytes[3].ToString((string)LookupValue(996)));
-                text = (string)ConcatThree(text, defaultBytes[11].ToString((string)LookupValue(996)), LookupValue(990));
+                text = (string)ConcatStrings(text, defaultBytes[3].ToString((string)BoxInt(996)));
+                text = (string)ConcatThree(text, defaultBytes[11].ToString((string)BoxInt(996)), BoxInt(990));
             }
             else
             {
                 // The result has to keep at least 16 bytes for index 15.
                 byte[] textBytes = ByteTransforms.Transform((byte[])GetEncodedBytes(GetUnicodeEncoding(), text));
-                text += textBytes[15].ToString((string)LookupValue(996));
-                text = string.Concat(text, textBytes[7].ToString((string)LookupValue(996)), ByteTransforms.GetString(990));
+                text += textBytes[15].ToString((string)BoxInt(996));
+                text = string.Concat(text, textBytes[7].ToString((string)BoxInt(996)), ByteTransforms.GetString(990));
             }
 
             if (includeCached)
             {
                 byte[] cachedBytes = (byte[])ParseBytes(GetEncodedBytes(GetUnicodeEncoding(), GetCachedItem()));
-                text = (string)ConcatStrings(text, cachedBytes[3].ToString((string)LookupValue(996)));
-                text = (string)ConcatThree(text, cachedBytes[11].ToString((string)LookupValue(996)), LookupValue(990));
+                text = (string)ConcatStrings(text, cachedBytes[3].ToString((string)BoxInt(996)));
+                text = (string)ConcatThree(text, cachedBytes[11].ToString((string)BoxInt(996)), BoxInt(990));
             }
             else
             {
                 // Here the third fallback uses TransformBytes, where BuildAssembledText uses
                 // ParseBytes, so keep the two methods apart when editing.
                 byte[] textBytes = ByteTransforms.Transform((byte[])GetEncodedBytes(GetUnicodeEncoding(), text));
-                text = (string)ConcatStrings(text, textBytes[2].ToString((string)LookupValue(996)));
-                text = (string)ConcatThree(text, textBytes[14].ToString(ByteTransforms.GetString(996)), LookupValue(990));
+                text = (string)ConcatStrings(text, textBytes[2].ToString((string)BoxInt(996)));
+                text = (string)ConcatThree(text, textBytes[14].ToString(ByteTransforms.GetString(996)), BoxInt(990));
             }
 
             if (includeNext)
@@ -508,13 +508,13 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 byte[] textBytes = (byte[])ParseBytes(GetEncodedBytes(GetUnicodeEncoding(), text));
                 text = (string)ConcatStrings(text, textBytes[1].ToString(ByteTransforms.GetString(996)));
-                text = string.Concat(text, textBytes[9].ToString((string)LookupValue(996)), (string)LookupValue(990));
+                text = string.Concat(text, textBytes[9].ToString((string)BoxInt(996)), (string)BoxInt(990));
             }
 
             // As in BuildAssembledText, the closing bytes cover the full text, so any change to
             // a section changes them too.
             byte[] finalBytes = (byte[])ParseBytes(((Encoding)GetUnicodeEncoding()).GetBytes(text));
-            text += finalBytes[1].ToString((string)LookupValue(996));
+            text += finalBytes[1].ToString((string)BoxInt(996));
             text = (string)ConcatStrings(text, finalBytes[9].ToString(ByteTransforms.GetString(996)));
             return text;
         }

@@ -218,7 +218,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                 PrepareStatics();
                 keyBytes = new byte[0];
                 keyXml = "";
-                InitializeBase(this);
+                InitializeInstance(this);
 
                 try {
                     RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
@@ -435,7 +435,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                 AppInitializer.Startup.Run();
                 keyBytes = new byte[0];
                 keyXml = "";
-                InitializeBase(this);
+                InitializeInstance(this);
 
                 try {
                     // A null provider throws inside the try and is swallowed, so the instance

@@ -81,7 +81,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			string text = ByteTransforms.Qim2yZOru(436);
 			if (text.Length == 12)
 			{
-				text = (string)ConcatStrings(text, LookupValue(488));
+				text = (string)ConcatStrings(text, BoxInt(488));
 			}
 		}
 
@@ -89,10 +89,10 @@ namespace pLdwZPwK1eRUE1aNPf
 		public LicenseCore()
 		{
 			ResetSession();
-			PrimaryKey = (string)LookupValue(494);
+			PrimaryKey = (string)BoxInt(494);
 			KeyHex = ByteTransforms.Qim2yZOru(562);
-			AlternateKey = (string)LookupValue(598);
-			AlternateIv = (string)LookupValue(666);
+			AlternateKey = (string)BoxInt(598);
+			AlternateIv = (string)BoxInt(666);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -183,7 +183,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			{
 				try
 				{
-					MessageBox.Show(string.Concat(ByteTransforms.Qim2yZOru(702), errorLine.ToString(), (string)LookupValue(320), ex.ToString()));
+					MessageBox.Show(string.Concat(ByteTransforms.Qim2yZOru(702), errorLine.ToString(), (string)BoxInt(320), ex.ToString()));
 				}
 				catch
 				{
@@ -217,7 +217,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			{
 				try
 				{
-					ShowMessage(string.Concat((string)LookupValue(702), errorLine.ToString(), ByteTransforms.Qim2yZOru(320), ex.ToString()));
+					ShowMessage(string.Concat((string)BoxInt(702), errorLine.ToString(), ByteTransforms.Qim2yZOru(320), ex.ToString()));
 				}
 				catch
 				{
@@ -295,7 +295,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			{
 				try
 				{
-					MessageBox.Show((string)ConcatFour(LookupValue(702), errorLine.ToString(), LookupValue(320), ex.ToString()));
+					MessageBox.Show((string)ConcatFour(BoxInt(702), errorLine.ToString(), BoxInt(320), ex.ToString()));
 				}
 				catch
 				{
@@ -338,7 +338,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			{
 				try
 				{
-					MessageBox.Show(string.Concat((string)LookupValue(702), errorLine.ToString(), (string)LookupValue(320), ex.ToString()));
+					MessageBox.Show(string.Concat((string)BoxInt(702), errorLine.ToString(), (string)BoxInt(320), ex.ToString()));
 				}
 				catch
 				{

@@ -14,13 +14,9 @@ namespace pLdwZPwK1eRUE1aNPf
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void InitializeInstance(object instance) { AppInitializer.Startup.Initialize(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static void InitializeBase(object instance) { AppInitializer.Startup.Initialize(); }
-		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ReportFailure() { AppInitializer.Startup.Run(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static void ResetSession() { AppInitializer.Startup.Run(); }
-		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object LookupValue(int id) { return ByteTransforms.GetString(id); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static long GetStreamLength(object stream) { return ((Stream)stream).Length; }
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -110,6 +106,6 @@ namespace pLdwZPwK1eRUE1aNPf
 		/// SHA-256 of the text's Unicode (UTF-16LE) bytes.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static byte[] ComputeUnicodeSha256(string text) { using (SHA256 sha = SHA256.Create()) { return sha.ComputeHash(Encoding.Unicode.GetBytes(text)); } }
+		internal static byte[] ComputeUnicodeSha256(string text) { return (byte[])ParseBytes(Encoding.Unicode.GetBytes(text)); }
 	}
 }
