@@ -1,6 +1,7 @@
 // Drives the 001 jobs against the stand-ins in stubs/CyneRex.Stubs: a token (C2), a metrics export
 // through the authenticated client (C1, C3), the user id (C4), and the analytics registration (C5).
-// Usage: dotnet run --project 001_CyneRex/example -- [login] [passwordHash]
+// Usage: dotnet run --project 001_CyneRex/example -- [login passwordHash [userId]]
+// Without a login and hash the token is the settings-only one; a user id is signed in first.
 using System;
 using System.Diagnostics.Metrics;
 using System.IdentityModel.Tokens.Jwt;
@@ -13,16 +14,18 @@ using Microsoft.Extensions.DependencyInjection;
 using OpenMetrics.Metrics;
 using OpenTelemetry.Metrics;
 
-var login = args.Length > 0 ? args[0] : "demo.user";
-var passwordHash = args.Length > 1 ? args[1] : "0123456789abcdef";
+if (args.Length > 2)
+    Global.UserAuthInfo.SignIn(args[2]);
 
 using var idp = new StandInIdentityProvider(StandInServer.FreePort(), TimeSpan.FromMinutes(10));
 using var collector = new StandInOtlpCollector(StandInServer.FreePort());
 using var meter = new Meter("Example.Meter");
 Console.WriteLine($"stand-in identity provider {idp.Address}, stand-in collector {collector.Address}");
 
-using var services = new ServiceCollection()
-    .Configure<CredentialsOptions>(o => { o.LoginOverride = login; o.PasswordHashOverride = passwordHash; })
+var collection = new ServiceCollection();
+if (args.Length > 1)
+    collection.Configure<CredentialsOptions>(o => { o.LoginOverride = args[0]; o.PasswordHashOverride = args[1]; });
+using var services = collection
     .AddOAuth(() => idp.Address.ToString())
     .AddOtlpAuth()
     .AddMetricsStaticInfo()
@@ -31,7 +34,7 @@ using var services = new ServiceCollection()
 
 var token = new JwtSecurityToken(await services.GetRequiredService<ITokenGenerator>().GetToken());
 Console.WriteLine($"token: subject {token.Subject}, scope {token.Payload["scope"]}, expires {token.ValidTo:u}");
-Console.WriteLine($"user id: {services.GetRequiredService<IMetricsStaticInfo>().UserId ?? "(none: no sign-in store here)"}");
+Console.WriteLine($"user id: {services.GetRequiredService<IMetricsStaticInfo>().UserId ?? "(none: nobody signed in)"}");
 
 var provider = services.GetRequiredService<MeterProvider>();
 meter.CreateCounter<long>("example.actions").Add(3);

@@ -73,13 +73,15 @@ namespace CyneRex.Tests
         }
 
         [Fact]
-        public void C4_UserIdIsReadOnceAndNullWithoutASignInStore()
+        public void C4_UserSignedInBeforeTheContainerIsBuiltIsReadOnce()
         {
+            Global.UserAuthInfo.SignIn("u-1");
             using var sp = new ServiceCollection().AddMetricsStaticInfo().BuildServiceProvider();
             var info = sp.GetRequiredService<IMetricsStaticInfo>();
+            Global.UserAuthInfo.SignIn("u-2");
 
             Assert.Same(info, sp.GetRequiredService<IMetricsStaticInfo>());
-            Assert.Null(info.UserId);
+            Assert.Equal("u-1", info.UserId);
         }
 
         [Fact]
@@ -121,8 +123,9 @@ namespace CyneRex.Tests
             using var idp = new StandInIdentityProvider(StandInServer.FreePort(), TimeSpan.FromMinutes(5));
             using var sp = Auth(idp, "alice", null).BuildServiceProvider();
 
-            // The stand-in refuses a request without a login.
-            await Assert.ThrowsAsync<HttpRequestException>(sp.GetRequiredService<ITokenGenerator>().GetToken);
+            var token = new JwtSecurityToken(await sp.GetRequiredService<ITokenGenerator>().GetToken());
+
+            Assert.Equal("CyneRex", token.Subject);
             var form = Encoding.UTF8.GetString(Assert.Single(idp.Requests).Body);
             Assert.Contains("grant_type=client_credentials", form);
             Assert.DoesNotContain("username", form);

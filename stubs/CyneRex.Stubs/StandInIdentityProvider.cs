@@ -1,6 +1,6 @@
 // Stand-in for the identity provider behind AddOAuth: answers POST /connect/token with a signed JWT
-// (subject = the login sent as "username", claim "scope" = the scope sent, expiry = now + lifetime)
-// and 400 to a request that lacks either.
+// (subject = the login sent as "username", or the "client_id" of a "client_credentials" request;
+// claim "scope" = the scope sent; expiry = now + lifetime) and 400 to a request that lacks either.
 using System;
 using System.IdentityModel.Tokens.Jwt;
 using System.Security.Claims;
@@ -22,11 +22,11 @@ namespace CyneRex.Stubs
         protected override (int, string, byte[]) Answer(Received request)
         {
             var form = HttpUtility.ParseQueryString(Encoding.UTF8.GetString(request.Body));
-            var login = form["username"];
+            var subject = form["grant_type"] == "client_credentials" ? form["client_id"] : form["username"];
             var scope = form["scope"];
-            if (request.Path != "/connect/token" || string.IsNullOrEmpty(login) || string.IsNullOrEmpty(scope))
+            if (request.Path != "/connect/token" || string.IsNullOrEmpty(subject) || string.IsNullOrEmpty(scope))
                 return (400, "application/json", Encoding.UTF8.GetBytes("{\"error\":\"invalid_request\"}"));
-            var token = new JwtSecurityToken("stand-in", null, [new Claim("sub", login), new Claim("scope", scope)],
+            var token = new JwtSecurityToken("stand-in", null, [new Claim("sub", subject), new Claim("scope", scope)],
                 null, DateTime.UtcNow + _lifetime, _signing);
             var answer = new { access_token = new JwtSecurityTokenHandler().WriteToken(token), token_type = "Bearer", expires_in = (int)_lifetime.TotalSeconds };
             return (200, "application/json", JsonSerializer.SerializeToUtf8Bytes(answer));
