@@ -8,10 +8,10 @@ using Xunit;
 /// </summary>
 public class LicenceTextTests
 {
-    private const string Text = "; header\n[First]\nname = alpha ; the name\ncount=2\n\n[Second]\nflag = yes\n";
+    private const string Text = "; header\n[First]\nname = alpha ; the name\ncount=2\n; per site\n\n[Second]\nflag = yes\n";
 
     [Fact]
-    public void ReadsSectionsKeysAndTrailingComments()
+    public void ReadsSectionsKeysAndComments()
     {
         var payload = new LicenseCore.CipherPayload(new StringReader(Text));
         var sections = payload.Sections();
@@ -21,11 +21,13 @@ public class LicenceTextTests
         Assert.Equal("alpha", first.GetValue("name"));
         Assert.Equal("the name", first.GetEntryAt(0).GetComment());
         Assert.Equal("2", first.GetValue("count"));
+        Assert.Equal(LicenseCore.LineKind.Pseudo, first.GetEntryAt(2).GetKind());
+        Assert.Equal("per site", first.GetEntryAt(2).GetComment());
         Assert.Equal("yes", sections.GetSectionAt(1).GetValue("flag"));
     }
 
     [Fact]
-    public void EditedDocumentIsWrittenWithTheStandInPlaceholders()
+    public void EditedDocumentIsWrittenWithItsCommentsInPlaceAndTheStandInPlaceholders()
     {
         var payload = new LicenseCore.CipherPayload(new StringReader(Text));
         payload.Sections().GetSection("First").SetValue("count", "3", null);
@@ -36,9 +38,11 @@ public class LicenceTextTests
         var output = new StringWriter { NewLine = "\n" };
         payload.WriteTo(output);
         Assert.Equal(
+            ";320header\n" +
             "3292First3298320;320\n" +
             "name320=320alpha320;320the name\n" +
             "count320=3203\n" +
+            ";320per site\n" +
             "3292Third3298\n" +
             "key320=320value320;320note\n",
             output.ToString());

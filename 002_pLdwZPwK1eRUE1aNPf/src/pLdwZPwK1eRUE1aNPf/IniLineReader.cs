@@ -360,11 +360,11 @@ namespace pLdwZPwK1eRUE1aNPf
 				bool result = true;
 				int ch = PeekChar();
 				ClearBuffers();
-				// A leading separator character means the line has no name. The kind stays Empty
-				// and the rest of the line is read as the value.
+				// A leading comment marker means the line has no name. The kind is Pseudo and the
+				// rest of the line is read as the comment.
 				if (IsDelimiter(ch))
 				{
-					currentKind = LineKind.Empty;
+					currentKind = LineKind.Pseudo;
 					ReadChar();
 					ReadQuotedValue();
 					return result;

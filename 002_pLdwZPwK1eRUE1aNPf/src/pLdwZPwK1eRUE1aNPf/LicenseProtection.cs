@@ -31,7 +31,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			public void SaveToFile(string filename){byte[] data;FileStream fs; data=ExportBuiltDocument(); data=WrapPayload(data); fs = new FileStream(filename, FileMode.Create, FileAccess.ReadWrite); fs.Write(data,0,data.Length); fs.Close();}
 			/// <summary>
 			/// Wraps already-built bytes together with Attachment as two Base64 fields, then passes
-			/// false to DecryptStream where the other exports pass true.
+			/// false to EncryptStreamToBytes where the other exports pass true.
 			/// </summary>
 			public byte[] WrapPayload(byte[] code){CipherPayload setM = new CipherPayload();LicenseRecord element = new LicenseRecord((string)ResolveString(12142));ApplyValues(element,ResolveString(12190),Convert.ToBase64String(code),"");ApplyValues(element,ResolveString(12220),Convert.ToBase64String(Attachment),"");ApplyTo(GetBaseStream(setM),element);MemoryStream ms = new MemoryStream();StreamWriter sw = new StreamWriter(ms);setM.WriteTo(sw);LicenseCore istin = new LicenseCore();return istin.EncryptStreamToBytes(ms,false);}
 			public void StoreToFile(string filename){byte[] code = SaveToBytes();FileStream fs = new FileStream(filename, FileMode.Create, FileAccess.ReadWrite);fs.Write(code,0,code.Length);fs.Close();}

@@ -114,7 +114,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
             /// <summary>
             /// Writes header comments first, then each section header followed by its entries and
-            /// comment lines in stored order. Entry kinds other than Entry and Comment are skipped.
+            /// comment lines in stored order. Entry kinds other than Default and Pseudo are skipped.
             /// The wrapped writer is closed at the end.
             /// </summary>
             public void WriteTo(TextWriter textWriter)
@@ -189,11 +189,11 @@ namespace pLdwZPwK1eRUE1aNPf
                         case LineKind.Pseudo:
                             if (inSection)
                             {
-                                section.LogUpdate(reader.GetValue());
+                                section.LogUpdate(reader.GetComment());
                             }
                             else
                             {
-                                this.items.Add(reader.GetValue());
+                                this.items.Add(reader.GetComment());
                             }
                             break;
                     }
@@ -202,8 +202,8 @@ namespace pLdwZPwK1eRUE1aNPf
             }
 
             /// <summary>
-            /// Only builds and configures the reader; nothing is read here. Extended turns the line
-            /// flag off and the line marker on; ColonSeparated turns the line flag off and uses ':'
+            /// Only builds and configures the reader; nothing is read here. Extended turns
+            /// SetAtStart off and SetInEntry on; ColonSeparated turns SetAtStart off and uses ':'
             /// as the only separator. Any other state keeps the reader's defaults.
             /// </summary>
             private IniLineReader ReadEntry(TextReader textReader, ParseState state)
