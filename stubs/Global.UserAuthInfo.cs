@@ -9,16 +9,16 @@ namespace Global
 {
     internal static class UserAuthInfo
     {
-        private static string _signedInUserId, _signedInEmail;
+        private static string _signedInUserId;
 
-        internal static void SignIn(string userId, string email = null) => (_signedInUserId, _signedInEmail) = (userId, email);
+        internal static void SignIn(string userId) => _signedInUserId = userId;
 
         internal static bool GetAuthInfoFromRegistry(string name, out string userId, out string email)
         {
             userId = email = null;
             if (!OperatingSystem.IsWindows())
             {
-                (userId, email) = (_signedInUserId, _signedInEmail);
+                userId = _signedInUserId;
                 return userId != null;
             }
             using var key = Registry.CurrentUser.OpenSubKey(@"Software\CyneRex");
