@@ -1,4 +1,6 @@
 using System.IO;
+using System.Linq;
+using System.Security.Cryptography;
 using System.Text;
 using pLdwZPwK1eRUE1aNPf;
 using Xunit;
@@ -19,12 +21,14 @@ public class EncryptionTests
         byte[] data = Encoding.UTF8.GetBytes("licence text to keep");
         byte[] encrypted = core.EncryptBytes(data, iv, key);
         Assert.NotEqual(data, encrypted);
+        Assert.Throws<CryptographicException>(() => core.EncryptBytes(data, new byte[3], key));
         string path = Path.GetTempFileName();
         try
         {
             File.WriteAllBytes(path, encrypted);
             Assert.Equal(data, core.DecryptFileWithKey(path, key));
-            Assert.Equal(new byte[1], core.DecryptFileWithKey(path, new LicenseCore.ForwardingCalls().GetKeyBytes()));
+            File.WriteAllBytes(path, encrypted.Take(encrypted.Length - 1).ToArray());
+            Assert.Throws<CryptographicException>(() => core.DecryptFileWithKey(path, key));
         }
         finally
         {
@@ -39,16 +43,16 @@ public class EncryptionTests
         byte[] data = Encoding.UTF8.GetBytes("text");
         byte[] key = new LicenseCore.ForwardingCalls().GetKeyBytes();
         Assert.Equal(new byte[1], core.EncryptStreamToBytes(new MemoryStream(data), true));
-        Assert.Equal(new byte[1], core.DecryptStreamToBytes(new MemoryStream(data), false));
+        Assert.Throws<CryptographicException>(() => core.DecryptStreamToBytes(new MemoryStream(data), false));
         Assert.Equal(new byte[1], core.EncryptWithConfiguredKey(data, false));
-        Assert.Equal(new byte[1], core.EncryptStreamWithKey(new MemoryStream(data), key, true));
+        Assert.Throws<CryptographicException>(() => core.EncryptStreamWithKey(new MemoryStream(data), key, true));
         string path = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName(), "secret.bin");
         try
         {
             core.EncryptStringToFile("secret", path);
             Assert.Equal(new byte[1], File.ReadAllBytes(path));
             Assert.Equal(new byte[1], core.EncryptFile(path, false));
-            Assert.Equal(new byte[1], core.DecryptFileToBytes(path, true));
+            Assert.Throws<CryptographicException>(() => core.DecryptFileToBytes(path, true));
         }
         finally
         {

@@ -16,10 +16,6 @@ public class KeyContainerTests
         var container = new LicenseCore.ForwardingCalls();
         container.LoadFromText(" abcdefghijklmnopqrstuvwxyz012345 ");
         Assert.Equal(System.Text.Encoding.ASCII.GetBytes("abcdefghijklmnopqrstuvwxyz012345"), container.GetKeyBytes());
-        Assert.False(container.GetIsLoaded());
-
-        container.LoadFromText(string.Concat(Enumerable.Range(1, 32).Select(i => i.ToString("000"))));
-        Assert.Equal(Enumerable.Range(1, 32).Select(i => (byte)i), container.GetKeyBytes());
         Assert.True(container.GetIsLoaded());
 
         byte[] loaded = container.GetKeyBytes();
@@ -29,9 +25,12 @@ public class KeyContainerTests
         Assert.False(container.GetIsLoaded());
 
         container.LoadFromText(string.Concat(Enumerable.Range(1, 32).Select(i => i.ToString("000"))));
+        Assert.Equal(Enumerable.Range(1, 32).Select(i => (byte)i), container.GetKeyBytes());
+        Assert.True(container.GetIsLoaded());
+
         container.LoadFromText("not a key|<RSAKeyValue/>");
         Assert.Equal(32, container.GetKeyBytes().Length);
-        Assert.NotEqual(loaded, container.GetKeyBytes());
+        Assert.NotEqual(Enumerable.Range(1, 32).Select(i => (byte)i), container.GetKeyBytes());
         Assert.False(container.GetIsLoaded());
     }
 

@@ -31,6 +31,7 @@ public class LicenceTextTests
     {
         var payload = new LicenseCore.CipherPayload(new StringReader(Text));
         payload.Sections().GetSection("First").SetValue("count", "3", null);
+        payload.Sections().GetSection("First").AppendValue("name", "beta");
         payload.Sections().RemoveSection("Second");
         var added = new LicenseCore.LicenseRecord("Third");
         added.SetValue("key", "value", "note");
@@ -40,7 +41,7 @@ public class LicenceTextTests
         Assert.Equal(
             ";320header\n" +
             "3292First3298320;320\n" +
-            "name320=320alpha320;320the name\n" +
+            "name320=320beta\n" +
             "count320=3203\n" +
             ";320per site\n" +
             "3292Third3298\n" +

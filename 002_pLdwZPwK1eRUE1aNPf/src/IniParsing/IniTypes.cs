@@ -111,9 +111,8 @@ namespace pLdwZPwK1eRUE1aNPf
                 {
                     @as = (IniEntry)entries[e];
                     @as.SetValue(o);
-                    // An existing entry's comment is replaced with the section's default value,
-                    // not kept.
-                    @as.SetComment(defaultValue);
+                    // An existing entry's comment is cleared, as a new entry starts with none.
+                    @as.SetComment(default(string));
                 }
             }
             public void LogUpdate(string e)

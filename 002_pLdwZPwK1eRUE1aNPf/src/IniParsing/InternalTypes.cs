@@ -25,58 +25,69 @@ namespace pLdwZPwK1eRUE1aNPf
                 Content = (string)D4vQFeE26MjNcXCQ1Kx(Content);
                 content = Content;
 
-                // Empty fields are skipped and stay empty in the written record.
-                if (DataPath.Length > 0)
+                try
                 {
-                    DataPath = MakeRelativeToBase(path, DataPath);
-                }
+                    // Empty fields are skipped and stay empty in the written record.
+                    if (DataPath.Length > 0)
+                    {
+                        DataPath = MakeRelativeToBase(path, DataPath);
+                    }
 
-                if (Title.Length > 0)
-                {
-                    Title = MakeRelativeToBase(path, Title);
-                }
+                    if (Title.Length > 0)
+                    {
+                        Title = MakeRelativeToBase(path, Title);
+                    }
 
-                if (GetTextLength(Author2) > 0)
-                {
-                    Author2 = MakeRelativeToBase(path, Author2);
-                }
+                    if (GetTextLength(Author2) > 0)
+                    {
+                        Author2 = MakeRelativeToBase(path, Author2);
+                    }
 
-                if (GetTextLength(BackupPath) > 0)
-                {
-                    BackupPath = MakeRelativeToBase(path, BackupPath);
-                }
+                    if (GetTextLength(BackupPath) > 0)
+                    {
+                        BackupPath = MakeRelativeToBase(path, BackupPath);
+                    }
 
-                if (Content.Length > 0)
-                {
-                    Content = MakeRelativeToBase(path, Content);
-                }
+                    if (Content.Length > 0)
+                    {
+                        Content = MakeRelativeToBase(path, Content);
+                    }
 
-                if (GetTextLength(SignaturePath) > 0)
-                {
-                    SignaturePath = MakeRelativeToBase(path, SignaturePath);
-                }
+                    if (GetTextLength(SignaturePath) > 0)
+                    {
+                        SignaturePath = MakeRelativeToBase(path, SignaturePath);
+                    }
 
-                if (asBinary)
-                {
-                    bytes = SaveToBytes();
-                    // FileMode.Create truncates any existing file at path.
-                    stream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
-                    WriteStream(stream, bytes, 0, bytes.Length);
-                    CloseStream(stream);
+                    if (asBinary)
+                    {
+                        bytes = SaveToBytes();
+                        // FileMode.Create truncates any existing file at path.
+                        stream = new System.IO.FileStream(path, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite);
+                        try
+                        {
+                            WriteStream(stream, bytes, 0, bytes.Length);
+                        }
+                        finally
+                        {
+                            CloseStream(stream);
+                        }
+                    }
+                    else
+                    {
+                        quSUvFEj3RWgyhrX3bU(BuildReport(false, false), path);
+                    }
                 }
-                else
+                finally
                 {
-                    quSUvFEj3RWgyhrX3bU(BuildReport(false, false), path);
+                    // The relative forms exist only for the write; the in-memory record keeps its own
+                    // paths.
+                    DataPath = dataPath;
+                    Title = title;
+                    SignaturePath = signaturePath;
+                    Content = content;
+                    Author2 = author2;
+                    BackupPath = backupPath;
                 }
-
-                // The relative forms exist only for the write; the in-memory record keeps its own
-                // paths.
-                DataPath = dataPath;
-                Title = title;
-                SignaturePath = signaturePath;
-                Content = content;
-                Author2 = author2;
-                BackupPath = backupPath;
             }
         }
     }

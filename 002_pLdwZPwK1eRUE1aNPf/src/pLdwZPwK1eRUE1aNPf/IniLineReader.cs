@@ -377,7 +377,7 @@ namespace pLdwZPwK1eRUE1aNPf
 					// Blanks, tabs and carriage returns before an item are skipped, then the read
 					// starts over, so indented lines parse the same as unindented ones.
 					SkipBlanks();
-					ReadValue();
+					result = ReadValue();
 					break;
 				// A bare line break is consumed and still returns true with kind Empty, so callers
 				// see blank lines as entries rather than as the end.

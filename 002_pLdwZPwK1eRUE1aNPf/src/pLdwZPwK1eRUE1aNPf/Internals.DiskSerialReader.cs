@@ -311,6 +311,8 @@ namespace pLdwZPwK1eRUE1aNPf {
                             for (int index = 0; index < 32; index++) {
                                 keyBytes[index] = (byte)((char[])ToCharArray2(text))[index];
                             }
+
+                            isLoaded = true;
                         } else if (GetTextLength(text) == 96) {
                             keyBytes = new byte[32];
 

@@ -222,13 +222,13 @@ namespace pLdwZPwK1eRUE1aNPf
 				catch
 				{
 				}
+				throw;
 			}
-			return new byte[1];
 		}
 
 		/// <summary>
-		/// The inverse of EncryptBytes for a given key; the IV is the key's first block. Any
-		/// failure returns a one-byte array, as the other calls do.
+		/// The inverse of EncryptBytes for a given key; the IV is the key's first block. A
+		/// failure is thrown to the caller.
 		/// </summary>
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] DecryptBytes(byte[] data, byte[] key)
@@ -251,8 +251,8 @@ namespace pLdwZPwK1eRUE1aNPf
 			}
 			catch
 			{
+				throw;
 			}
-			return new byte[1];
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -343,8 +343,8 @@ namespace pLdwZPwK1eRUE1aNPf
 				catch
 				{
 				}
+				throw;
 			}
-			return new byte[1];
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -396,8 +396,8 @@ namespace pLdwZPwK1eRUE1aNPf
 			}
 			catch
 			{
+				throw;
 			}
-			return new byte[1];
 		}
 	}
 }
