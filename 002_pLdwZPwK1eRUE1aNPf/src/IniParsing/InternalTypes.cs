@@ -79,8 +79,8 @@ namespace pLdwZPwK1eRUE1aNPf
                 }
                 finally
                 {
-                    // The relative forms exist only for the write; the in-memory record keeps its own
-                    // paths.
+                    // The relative forms exist only for the write; the in-memory record keeps its
+                    // own paths.
                     DataPath = dataPath;
                     Title = title;
                     SignaturePath = signaturePath;
