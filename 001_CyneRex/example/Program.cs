@@ -1,5 +1,5 @@
-// Drives the 001 jobs against the stand-ins in stubs/CyneRex.Stubs: a token (C2), a metrics export
-// through the authenticated client (C1, C3), the user id (C4), and the analytics registration (C5).
+// Runs the library against the stand-ins in stubs/CyneRex.Stubs: a token, a metrics export
+// through the authenticated client, the user id, and the analytics registration.
 // Usage: dotnet run --project 001_CyneRex/example -- [login passwordHash [userId]]
 // Without a login and hash the token is the settings-only one; a user id is signed in first.
 using System;

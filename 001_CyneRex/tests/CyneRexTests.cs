@@ -25,22 +25,22 @@ namespace CyneRex.Tests
     public class CyneRexTests
     {
         [Fact]
-        public void C1_HostMetersAreExportedToTheCollector()
+        public void HostMetersAreExportedToTheCollector()
         {
             using var collector = new StandInOtlpCollector(StandInServer.FreePort());
-            using var meter = new Meter("c1.meter");
+            using var meter = new Meter("export.meter");
             using var sp = new ServiceCollection()
                 .AddOtlpMetrics(() => collector.Address + "v1/metrics", b => b.AddMeter(meter.Name))
                 .BuildServiceProvider();
             var provider = sp.GetRequiredService<MeterProvider>();
-            meter.CreateCounter<long>("c1.count").Add(1);
+            meter.CreateCounter<long>("export.count").Add(1);
 
             Assert.True(provider.ForceFlush());
-            Assert.Contains("c1.count", collector.Exports.SelectMany(e => e.MetricNames));
+            Assert.Contains("export.count", collector.Exports.SelectMany(e => e.MetricNames));
         }
 
         [Fact]
-        public async Task C2_TokenComesFromTheIdentityProviderThroughTheAccessHandler()
+        public async Task TokenComesFromTheIdentityProviderThroughTheAccessHandler()
         {
             Environment.SetEnvironmentVariable("CF_ACCESS_CLIENT_ID", "access-id");
             using var idp = new StandInIdentityProvider(StandInServer.FreePort(), TimeSpan.FromMinutes(5));
@@ -56,24 +56,24 @@ namespace CyneRex.Tests
         }
 
         [Fact]
-        public async Task C3_MetricsExportGoesThroughOtlpClientWithTheBearerToken()
+        public async Task MetricsExportGoesThroughOtlpClientWithTheBearerToken()
         {
             using var idp = new StandInIdentityProvider(StandInServer.FreePort(), TimeSpan.FromMinutes(5));
             using var collector = new StandInOtlpCollector(StandInServer.FreePort());
-            using var meter = new Meter("c3.meter");
+            using var meter = new Meter("auth.meter");
             using var sp = Auth(idp, "alice", "hash").AddOtlpAuth()
                 .AddOtlpMetrics(() => collector.Address + "v1/metrics", b => b.AddMeter(meter.Name))
                 .BuildServiceProvider();
             var provider = sp.GetRequiredService<MeterProvider>();
-            meter.CreateCounter<long>("c3.count").Add(1);
+            meter.CreateCounter<long>("auth.count").Add(1);
 
             Assert.True(provider.ForceFlush());
             var token = await sp.GetRequiredService<ITokenGenerator>().GetToken();
-            Assert.Contains(collector.Exports, e => e.Authorization == "Bearer " + token && e.MetricNames.Contains("c3.count"));
+            Assert.Contains(collector.Exports, e => e.Authorization == "Bearer " + token && e.MetricNames.Contains("auth.count"));
         }
 
         [Fact]
-        public void C4_UserSignedInBeforeTheContainerIsBuiltIsReadOnce()
+        public void UserSignedInBeforeTheContainerIsBuiltIsReadOnce()
         {
             Global.UserAuthInfo.SignIn("u-1");
             using var sp = new ServiceCollection().AddMetricsStaticInfo().BuildServiceProvider();
@@ -85,19 +85,19 @@ namespace CyneRex.Tests
         }
 
         [Fact]
-        public async Task C5_QueuedEventIsPostedWithTheApiKeyOnStop()
+        public async Task QueuedEventIsPostedWithTheApiKeyOnStop()
         {
             using var endpoint = new StandInServer(StandInServer.FreePort());
             var (sp, hosted, producer) = Amplitude(endpoint, 30, 3600, 3600);
             await hosted.StartAsync(default);
-            producer.SendMessage("c5.opened", new Dictionary<string, object> { ["tool"] = "editor" });
+            producer.SendMessage("editor.opened", new Dictionary<string, object> { ["tool"] = "editor" });
             await hosted.StopAsync(default);
             sp.Dispose();
 
             var body = JsonDocument.Parse(Assert.Single(endpoint.Requests).Body).RootElement;
             Assert.Equal("test-key", body.GetProperty("api_key").GetString());
             var sent = Assert.Single(body.GetProperty("events").EnumerateArray());
-            Assert.Equal("c5.opened", sent.GetProperty("event_type").GetString());
+            Assert.Equal("editor.opened", sent.GetProperty("event_type").GetString());
             Assert.Equal("editor", sent.GetProperty("event_properties").GetProperty("tool").GetString());
         }
 
@@ -155,7 +155,7 @@ namespace CyneRex.Tests
 
             await WaitFor(() => !endpoint.Requests.IsEmpty);
             await Task.Delay(300);
-            Assert.Equal(2, Events(Assert.Single(endpoint.Requests)));
+            Assert.Equal(2, EventCount(Assert.Single(endpoint.Requests)));
             await hosted.StopAsync(default);
             sp.Dispose();
         }
@@ -201,7 +201,7 @@ namespace CyneRex.Tests
             return (sp, sp.GetServices<IHostedService>().Single(), sp.GetRequiredService<IAmplitudeProducer>());
         }
 
-        private static int Events(Received request) =>
+        private static int EventCount(Received request) =>
             JsonDocument.Parse(request.Body).RootElement.GetProperty("events").GetArrayLength();
 
         private static async Task WaitFor(Func<bool> condition)

@@ -3,7 +3,7 @@ using pLdwZPwK1eRUE1aNPf;
 using Xunit;
 
 /// <summary>
-/// CRC-32 (L8).
+/// CRC-32.
 /// </summary>
 public class Crc32Tests
 {

@@ -6,7 +6,7 @@ using pLdwZPwK1eRUE1aNPf;
 using Xunit;
 
 /// <summary>
-/// Symmetric encryption (L6). The configured keys and IVs are hidden strings; the stand-in's
+/// Symmetric encryption. The configured keys and IVs are hidden strings; the stand-in's
 /// text for them is no valid key, so those calls take their error paths.
 /// </summary>
 public class EncryptionTests

@@ -5,7 +5,7 @@ using pLdwZPwK1eRUE1aNPf;
 using Xunit;
 
 /// <summary>
-/// The key container (L5). Its separator between key and XML is a hidden string: the stand-in
+/// The key container. Its separator between key and XML is a hidden string: the stand-in
 /// leaves "2460", where the readers split on '|'.
 /// </summary>
 public class KeyContainerTests

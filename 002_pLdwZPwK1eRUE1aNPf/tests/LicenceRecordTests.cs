@@ -6,7 +6,7 @@ using pLdwZPwK1eRUE1aNPf;
 using Xunit;
 
 /// <summary>
-/// The licence record (L3) and its signature check (L4). Section and key names are hidden
+/// The licence record and its signature check. Section and key names are hidden
 /// strings: the stand-in leaves their ids, so the record's section is "12018" and its keys are
 /// numbers too.
 /// </summary>

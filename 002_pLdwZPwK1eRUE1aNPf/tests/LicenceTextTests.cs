@@ -3,7 +3,7 @@ using pLdwZPwK1eRUE1aNPf;
 using Xunit;
 
 /// <summary>
-/// The licence text format (L1). The writer's section brackets, separators' padding and comment
+/// The licence text format. The writer's section brackets, separators' padding and comment
 /// padding are hidden strings: the stand-in leaves their ids, "3292", "3298" and "320".
 /// </summary>
 public class LicenceTextTests

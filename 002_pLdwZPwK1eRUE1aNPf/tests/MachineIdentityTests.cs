@@ -2,7 +2,7 @@ using pLdwZPwK1eRUE1aNPf;
 using Xunit;
 
 /// <summary>
-/// Machine identity (L7). WMI, kernel32 and iphlpapi are absent here, so every hardware read is
+/// Machine identity. WMI, kernel32 and iphlpapi are absent here, so every hardware read is
 /// empty. The byte format and the separators are hidden strings: the stand-in leaves "996" for
 /// the two-digit format (so each byte prints as 996), "990" between groups and "2442" as the disk
 /// reader's fallback.

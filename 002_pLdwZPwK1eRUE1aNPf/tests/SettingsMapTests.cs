@@ -2,7 +2,7 @@ using pLdwZPwK1eRUE1aNPf;
 using Xunit;
 
 /// <summary>
-/// SettingsMap (L2). Its split pattern, replace pattern, replacement and fallback are hidden
+/// SettingsMap. Its split pattern, replace pattern, replacement and fallback are hidden
 /// strings: the stand-in leaves "2646", "2678", "2716" and "2724", so the lines carry those.
 /// </summary>
 public class SettingsMapTests
