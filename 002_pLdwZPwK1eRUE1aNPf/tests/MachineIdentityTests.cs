@@ -24,9 +24,9 @@ public class MachineIdentityTests
         LicenseCore.CipherState.CollectSegments();
         Assert.Empty(LicenseCore.CipherState.AllowedSegments);
         Assert.Equal(new object[] { "996996" }, LicenseCore.CipherState.KnownSegments.ToArray());
-        Assert.Equal("", LicenseCore.CipherState.GetOlpValue());
-        Assert.Equal("", LicenseCore.CipherState.GetWnjValue());
-        Assert.Equal("990990", LicenseCore.CipherState.GetDfoValue());
+        Assert.Equal("", LicenseCore.CipherState.GetDriveSerialValue());
+        Assert.Equal("", LicenseCore.CipherState.GetFirstAdapterAddressValue());
+        Assert.Equal("990990", LicenseCore.CipherState.GetCombinedIdentifierValue());
         Assert.Equal("", LicenseCore.GetCachedItem());
         Assert.Equal("", LicenseCore.GetRootItem());
         Assert.Equal("", LicenseCore.ResolveKeyMaterialO());

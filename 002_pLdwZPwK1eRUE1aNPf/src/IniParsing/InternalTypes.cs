@@ -22,7 +22,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 signaturePath = SignaturePath;
                 // Content is converted before its snapshot is taken, so the restore at the end
                 // leaves the converted value in place.
-                Content = (string)D4vQFeE26MjNcXCQ1Kx(Content);
+                Content = (string)TrimText(Content);
                 content = Content;
 
                 try
@@ -74,7 +74,7 @@ namespace pLdwZPwK1eRUE1aNPf
                     }
                     else
                     {
-                        quSUvFEj3RWgyhrX3bU(BuildReport(false, false), path);
+                        SavePayload(BuildReport(false, false), path);
                     }
                 }
                 finally

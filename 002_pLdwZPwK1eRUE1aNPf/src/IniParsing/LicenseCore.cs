@@ -118,7 +118,7 @@ namespace pLdwZPwK1eRUE1aNPf
         {
 
 
-            if (!Meha7IvnNi)
+            if (!SlotFlag11)
             {
                 try
                 {
@@ -136,20 +136,20 @@ namespace pLdwZPwK1eRUE1aNPf
 
                     c[4] = (string)ResolveKeyMaterialN();
 
-                    psfaps6Dvx = (string)ConcatStringArray(c);
+                    SlotText11 = (string)ConcatStringArray(c);
                 }
                 catch
                 {
                 }
 
-                Meha7IvnNi = true;
+                SlotFlag11 = true;
             }
 
-            if (psfaps6Dvx == string.Empty)
-                psfaps6Dvx = "";
+            if (SlotText11 == string.Empty)
+                SlotText11 = "";
 
 
-            return psfaps6Dvx;
+            return SlotText11;
         }
 
 
@@ -158,13 +158,13 @@ namespace pLdwZPwK1eRUE1aNPf
         private static string GetCachedProcessorId()
         {
 
-            if (!EimaOa4NyO)
+            if (!SlotFlag12)
             {
                 // QueryProcessorId never throws and returns "" on failure, so an empty result is
                 // cached and not retried.
                 SlotText12 = QueryProcessorId();
 
-                EimaOa4NyO = true;
+                SlotFlag12 = true;
             }
 
             return SlotText12;
@@ -183,21 +183,21 @@ namespace pLdwZPwK1eRUE1aNPf
 
                 // The same management class (860) is queried by the processor, MAC and disk
                 // lookups; only the property key differs (1614, 776, 1308).
-                ManagementClass mo = new ManagementClass((string)BoxInt(860));
+                ManagementClass managementClass = new ManagementClass((string)BoxInt(860));
 
-                ManagementObjectCollection moc = (ManagementObjectCollection)GetManagementInstances(mo);
+                ManagementObjectCollection moc = (ManagementObjectCollection)GetManagementInstances(managementClass);
 
-                foreach (ManagementObject mo_1 in moc)
+                foreach (ManagementObject mo in moc)
                 {
                     try
                     {
-                        if (mo_1.Properties[(string)BoxInt(1614)] != null)
+                        if (mo.Properties[(string)BoxInt(1614)] != null)
                         {
                             // Only the first instance with a non-null, non-empty value is used; an
                             // empty value resets id and the loop continues.
-                            if (GetPropertyValue(GetPropertyDataByName(mo_1.Properties, BoxInt(1614))) != null && id == string.Empty)
+                            if (GetPropertyValue(GetPropertyDataByName(mo.Properties, BoxInt(1614))) != null && id == string.Empty)
                             {
-                                id = mo_1.Properties[(string)BoxInt(1614)].Value.ToString();
+                                id = mo.Properties[(string)BoxInt(1614)].Value.ToString();
                                 if (id.Length != 0)
                                     break;
                                 // Restores the exact empty marker so the `id == string.Empty`
@@ -255,11 +255,11 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 string id = string.Empty;
 
-                ManagementClass mo = new ManagementClass((string)BoxInt(860));
+                ManagementClass managementClass = new ManagementClass((string)BoxInt(860));
 
-                ManagementObjectCollection moc = (ManagementObjectCollection)GetManagementInstances(mo);
+                ManagementObjectCollection moc = (ManagementObjectCollection)GetManagementInstances(managementClass);
 
-                foreach (ManagementObject mo_1 in moc)
+                foreach (ManagementObject mo in moc)
                 {
                     try
                     {
@@ -267,9 +267,9 @@ namespace pLdwZPwK1eRUE1aNPf
                         // well as by the break.
                         if (id == string.Empty)
                         {
-                            if (mo_1.Properties[(string)BoxInt(776)] != null && mo_1.Properties[(string)BoxInt(776)].Value != null)
+                            if (mo.Properties[(string)BoxInt(776)] != null && mo.Properties[(string)BoxInt(776)].Value != null)
                             {
-                                id = GetPropertyValue(GetPropertyDataByName(mo_1.Properties, ByteTransforms.GetString(776))).ToString();
+                                id = GetPropertyValue(GetPropertyDataByName(mo.Properties, ByteTransforms.GetString(776))).ToString();
                                 if (id.Length != 0)
                                     break;
                                 id = string.Empty;
@@ -323,11 +323,11 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 string id = string.Empty;
 
-                ManagementClass mo = new ManagementClass((string)BoxInt(860));
+                ManagementClass managementClass = new ManagementClass((string)BoxInt(860));
 
-                ManagementObjectCollection moc = (ManagementObjectCollection)GetManagementInstances(mo);
+                ManagementObjectCollection moc = (ManagementObjectCollection)GetManagementInstances(managementClass);
 
-                foreach (ManagementObject mo_1 in moc)
+                foreach (ManagementObject mo in moc)
                 {
                     try
                     {
@@ -335,10 +335,10 @@ namespace pLdwZPwK1eRUE1aNPf
                         {
                             // Both the property and its value must be non-null before ToString is
                             // called on the value.
-                            if (GetPropertyDataByName(mo_1.Properties, BoxInt(1308)) != null
-                                && GetPropertyValue(GetPropertyDataByName(mo_1.Properties, ByteTransforms.GetString(1308))) != null)
+                            if (GetPropertyDataByName(mo.Properties, BoxInt(1308)) != null
+                                && GetPropertyValue(GetPropertyDataByName(mo.Properties, ByteTransforms.GetString(1308))) != null)
                             {
-                                id = GetPropertyValue(GetPropertyDataByName(mo_1.Properties, BoxInt(1308))).ToString();
+                                id = GetPropertyValue(GetPropertyDataByName(mo.Properties, BoxInt(1308))).ToString();
                                 if (id.Length != 0)
                                     break;
                                 id = string.Empty;
@@ -446,23 +446,23 @@ namespace pLdwZPwK1eRUE1aNPf
         }
 
         /// <summary>
-        /// Same layout as BuildAssembledText, but the first section uses the BIOS serial with
-        /// TransformBytes, and the third fallback uses TransformBytes instead of ParseBytes, so
-        /// equal flags still give different text.
+        /// Same layout as BuildAssembledText, but the first section uses the IP adapter's MAC
+        /// address with TransformBytes, and the third fallback uses TransformBytes instead of
+        /// ParseBytes, so equal flags still give different text.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static string BuildFormattedText(bool includeBios, bool includeDefault, bool includeCached, bool includeNext)
+        internal static string BuildFormattedText(bool includeMacAddress, bool includeDefault, bool includeCached, bool includeNext)
         {
             string text = "";
             // This static setting affects the whole process, as in BuildAssembledText.
             RSACryptoServiceProvider.UseMachineKeyStore = true;
 
-            if (includeBios)
+            if (includeMacAddress)
             {
                 // TransformBytes must return at least 12 bytes for indexes 3 and 11.
-                byte[] biosBytes = ByteTransforms.Transform((byte[])GetEncodedBytes(GetUnicodeEncoding(), GetBiosSerial()));
-                text += biosBytes[3].ToString((string)BoxInt(996));
-                text = (string)ConcatThree(text, biosBytes[11].ToString((string)BoxInt(996)), ByteTransforms.GetString(990));
+                byte[] macAddressBytes = ByteTransforms.Transform((byte[])GetEncodedBytes(GetUnicodeEncoding(), GetIpAdapterMacAddress()));
+                text += macAddressBytes[3].ToString((string)BoxInt(996));
+                text = (string)ConcatThree(text, macAddressBytes[11].ToString((string)BoxInt(996)), ByteTransforms.GetString(990));
             }
             else
             {

@@ -31,7 +31,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			/// <summary>
 			/// The 32-bit words, least significant first.
 			/// </summary>
-			public uint[] QP6BHT4PSy
+			public uint[] Words
 			{
 				get
 				{
@@ -54,9 +54,9 @@ namespace pLdwZPwK1eRUE1aNPf
 			/// <summary>
 			/// The number of words in use.
 			/// </summary>
-			public uint bWDBVk9WDN
+			public uint WordCount
 			{
-				get { return (uint)QP6BHT4PSy.Length; }
+				get { return (uint)Words.Length; }
 			}
 
 			public static implicit operator BigNumber(uint value) { return new BigNumber(new BigInteger(value)); }
@@ -106,7 +106,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			/// <summary>
 			/// Clears the value to zero.
 			/// </summary>
-			public void llRBB81OI7()
+			public void Clear()
 			{
 				value = BigInteger.Zero;
 			}
@@ -131,8 +131,8 @@ namespace pLdwZPwK1eRUE1aNPf
 		}
 
 		/// <summary>
-		/// Arithmetic under one modulus; gWLBhpjHmN gives (left - right) mod modulus, never
-		/// negative, the coefficient step of the extended Euclid in ModularPower.
+		/// Arithmetic under one modulus; Subtract gives (left - right) mod modulus, never
+		/// negative, the coefficient step of the extended Euclid in ModularInverse.
 		/// </summary>
 		internal sealed class ModularMultiplier
 		{
@@ -143,7 +143,7 @@ namespace pLdwZPwK1eRUE1aNPf
 				this.modulus = modulus;
 			}
 
-			public BigNumber gWLBhpjHmN(BigNumber left, BigNumber right)
+			public BigNumber Subtract(BigNumber left, BigNumber right)
 			{
 				return BigNumber.Subtract(left, right, modulus);
 			}
@@ -157,7 +157,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 		private sealed partial class ArithmeticKernel
 		{
-			internal static uint PjWBdXhsC1(BigNumber value, uint modulus)
+			internal static uint Remainder(BigNumber value, uint modulus)
 			{
 				return value % modulus;
 			}
@@ -165,18 +165,18 @@ namespace pLdwZPwK1eRUE1aNPf
 			/// <summary>
 			/// Quotient in slot 0, remainder in slot 1.
 			/// </summary>
-			internal static object FJCBmhv7kQ(BigNumber left, BigNumber right)
+			internal static object DivRem(BigNumber left, BigNumber right)
 			{
 				return BigNumber.DivRem(left, right);
 			}
 
-			internal static DivisionResult jDGB0B7BX7(BigNumber left, BigNumber right)
+			internal static DivisionResult Divide(BigNumber left, BigNumber right)
 			{
 				BigNumber[] parts = BigNumber.DivRem(left, right);
 				return new DivisionResult { Quotient = parts[0], Remainder = parts[1] };
 			}
 
-			internal static object wi2BUV3AjB(BigNumber value, uint exponent)
+			internal static object Pow(BigNumber value, uint exponent)
 			{
 				return BigNumber.Pow(value, exponent);
 			}

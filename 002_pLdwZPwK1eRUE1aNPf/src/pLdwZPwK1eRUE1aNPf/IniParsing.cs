@@ -8,7 +8,7 @@ namespace pLdwZPwK1eRUE1aNPf
     {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static String GetBiosSerial()
+		private static String GetIpAdapterMacAddress()
 		{
 			// The flag is set before the lookup, so every later call returns the cached text even
 			// when this one found nothing. The same applies to the other cached lookups in this
@@ -23,11 +23,11 @@ namespace pLdwZPwK1eRUE1aNPf
 			}
 			try
 			{
-				System.Collections.ArrayList e = new System.Collections.ArrayList();
-				System.Management.ManagementObjectSearcher o = new System.Management.ManagementObjectSearcher("Select * from Win32_NetworkAdapterConfiguration");
+				System.Collections.ArrayList addresses = new System.Collections.ArrayList();
+				System.Management.ManagementObjectSearcher searcher = new System.Management.ManagementObjectSearcher("Select * from Win32_NetworkAdapterConfiguration");
 				// Adapters without an IP address or without the property read through BoxInt(1140)
 				// are skipped, as are those whose value matches BoxInt(1170) or BoxInt(1180).
-				foreach (ManagementObject adapter in o.Get())
+				foreach (ManagementObject adapter in searcher.Get())
 				{
 					if (adapter["IPAddress"] == null || adapter[(string)BoxInt(1140)] == null)
 					{
@@ -47,41 +47,41 @@ namespace pLdwZPwK1eRUE1aNPf
 					{
 						continue;
 					}
-					Object @do = adapter["MacAddress"];
+					Object macAddress = adapter["MacAddress"];
 					// An adapter with a usable MacAddress ends the search at once. One whose
 					// MacAddress is missing, blank or starts with character 31 only adds its
 					// IPAddress text to the second-pass list.
-					if (@do == null || String.Equals(@do.ToString().Trim(), String.Empty) || Convert.ToChar(31) == @do.ToString()[0])
+					if (macAddress == null || String.Equals(macAddress.ToString().Trim(), String.Empty) || Convert.ToChar(31) == macAddress.ToString()[0])
 					{
-						e.Add(adapter["IPAddress"].ToString());
+						addresses.Add(adapter["IPAddress"].ToString());
 						continue;
 					}
-					SlotText03 = @do.ToString().Trim();
+					SlotText03 = macAddress.ToString().Trim();
 					return SlotText03;
 				}
 				// Second pass. It matches each collected IPAddress string against the IPSubnet
 				// string of IP-enabled adapters, in list order, and returns the first usable
 				// MacAddress found.
-				o = new System.Management.ManagementObjectSearcher("Select * from Win32_NetworkAdapterConfiguration where IPEnabled = 'True'");
-				ManagementObjectCollection du = o.Get();
-				foreach (String dv in e)
+				searcher = new System.Management.ManagementObjectSearcher("Select * from Win32_NetworkAdapterConfiguration where IPEnabled = 'True'");
+				ManagementObjectCollection enabledAdapters = searcher.Get();
+				foreach (String address in addresses)
 				{
-					foreach (ManagementObject dw in du)
+					foreach (ManagementObject enabledAdapter in enabledAdapters)
 					{
-						if (dw["IPSubnet"] == null)
+						if (enabledAdapter["IPSubnet"] == null)
 						{
 							continue;
 						}
-						String dx = dw["IPSubnet"].ToString();
-						if (!String.Equals(dx, dv)) {
+						String subnet = enabledAdapter["IPSubnet"].ToString();
+						if (!String.Equals(subnet, address)) {
 							continue;
 						}
-						if (dw["MacAddress"] == null)
+						if (enabledAdapter["MacAddress"] == null)
 						{
 							continue;
 						}
-						Object dy = dw["MacAddress"];
-						if (dy == null || String.IsNullOrEmpty(dy.ToString()) || Convert.ToChar(31) == dy.ToString()[0])
+						Object macAddress = enabledAdapter["MacAddress"];
+						if (macAddress == null || String.IsNullOrEmpty(macAddress.ToString()) || Convert.ToChar(31) == macAddress.ToString()[0])
 						{
 							// An unusable MacAddress on the matching adapter stops the search for
 							// this address, and the loop moves on to the next listed address.
@@ -89,7 +89,7 @@ namespace pLdwZPwK1eRUE1aNPf
 						}
 						// Here dashes are removed, but the first-pass result keeps them, so the
 						// cached text's format depends on which pass found it.
-						SlotText03 = dy.ToString().Trim().Replace("-", "");
+						SlotText03 = macAddress.ToString().Trim().Replace("-", "");
 						return SlotText03;
 					}
 				}
@@ -128,7 +128,7 @@ namespace pLdwZPwK1eRUE1aNPf
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static String GetBoardSerial()
+		private static String GetSubnetMacAddress()
 		{
 			if (!SlotFlag05)
 			{
@@ -140,7 +140,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			}
 			try
 			{
-				System.Collections.ArrayList e = new System.Collections.ArrayList();
+				System.Collections.ArrayList addresses = new System.Collections.ArrayList();
 				// Unlike the first lookup, this one collects every qualifying adapter's IPAddress
 				// and only reads MacAddress in the subnet-matching pass.
 				foreach (ManagementObject adapter in new ManagementObjectSearcher("Select * from Win32_NetworkAdapterConfiguration").Get())
@@ -154,12 +154,12 @@ namespace pLdwZPwK1eRUE1aNPf
 					{
 						continue;
 					}
-					e.Add(adapter["IPAddress"].ToString());
+					addresses.Add(adapter["IPAddress"].ToString());
 				}
 
 				ManagementObjectSearcher mobjectSrchr = new ManagementObjectSearcher("Select * from Win32_NetworkAdapterConfiguration where IPEnabled = 'True'");
 				ManagementObjectCollection mobjCollection = mobjectSrchr.Get();
-				foreach (String value in e)
+				foreach (String address in addresses)
 				{
 					foreach (ManagementObject mobj in mobjCollection)
 					{
@@ -168,20 +168,20 @@ namespace pLdwZPwK1eRUE1aNPf
 							continue;
 						}
 						String localIPSubnet = mobj["IPSubnet"].ToString();
-						if (!String.Equals(localIPSubnet, value)) {
+						if (!String.Equals(localIPSubnet, address)) {
 							continue;
 						}
 						if (mobj["MacAddress"] == null)
 						{
 							continue;
 						}
-						Object localIPAddress = mobj["MacAddress"];
-						if (localIPAddress == null || String.IsNullOrEmpty(localIPAddress.ToString()) || Convert.ToChar(31) == localIPAddress.ToString()[0])
+						Object macAddress = mobj["MacAddress"];
+						if (macAddress == null || String.IsNullOrEmpty(macAddress.ToString()) || Convert.ToChar(31) == macAddress.ToString()[0])
 						{
 							break;
 						}
 						// The MacAddress is kept with its dashes, only trimmed.
-						SlotText05 = localIPAddress.ToString().Trim();
+						SlotText05 = macAddress.ToString().Trim();
 						return SlotText05;
 					}
 				}
@@ -194,7 +194,7 @@ namespace pLdwZPwK1eRUE1aNPf
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-		private static String GetMacAddress()
+		private static String GetDriveSerialNumber()
 		{
 			// This loop runs at most once. It is used as a guarded block, and the break after
 			// setting the flag always exits it.
@@ -203,7 +203,7 @@ namespace pLdwZPwK1eRUE1aNPf
 				{
 					String strDriveSerial = String.Empty;
 					ManagementClass mosDiskDrives = new ManagementClass("Win32_DiskDrive");
-					ManagementObjectCollection moc = (ManagementObjectCollection)mosDiskDrives.GetInstances();
+					ManagementObjectCollection moc = mosDiskDrives.GetInstances();
 					foreach (ManagementObject mo in moc)
 					{
 						if (String.Equals(strDriveSerial,String.Empty))
@@ -245,7 +245,7 @@ namespace pLdwZPwK1eRUE1aNPf
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static String GetDiskSerial()
+        private static String GetFirstMacAddress()
 		{
 			if (SlotFlag07)
 			{
@@ -260,8 +260,8 @@ namespace pLdwZPwK1eRUE1aNPf
 			{
 				if (String.Equals(strMACAddress, String.Empty))
 				{
-					ManagementClass mosNetworkAdapterConfigration = new ManagementClass("Win32_NetworkAdapterConfiguration");
-					ManagementObjectCollection moc = (ManagementObjectCollection)mosNetworkAdapterConfigration.GetInstances();
+					ManagementClass networkAdapterConfiguration = new ManagementClass("Win32_NetworkAdapterConfiguration");
+					ManagementObjectCollection moc = networkAdapterConfiguration.GetInstances();
 					// The loop keeps iterating after a match, but the outer check means only the
 					// first non-empty MacAddress is kept. Null values become empty through
 					// Convert.ToString.
@@ -271,8 +271,7 @@ namespace pLdwZPwK1eRUE1aNPf
 						{
 							try
 							{
-								String macAddress = Convert.ToString(mo.Properties["MacAddress"].Value);
-								strMACAddress = macAddress;
+								strMACAddress = Convert.ToString(mo.Properties["MacAddress"].Value);
 								if (strMACAddress.Length == 0)
 								{
 
@@ -305,15 +304,15 @@ namespace pLdwZPwK1eRUE1aNPf
 		}
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static String GetAdapterMacAddress()
+        private static String GetProcessorUniqueId()
         {
             while (!SlotFlag08)
             {
 				try
 				{
 					String strCPUSerial = String.Empty;
-    				ManagementClass mosNetworkAdapterConfigration = new ManagementClass("Win32_Processor");
-    				ManagementObjectCollection moc = (ManagementObjectCollection)mosNetworkAdapterConfigration.GetInstances();
+    				ManagementClass processorClass = new ManagementClass("Win32_Processor");
+    				ManagementObjectCollection moc = processorClass.GetInstances();
     				foreach (ManagementObject mo in moc)
     				{
     					if (!(strCPUSerial == String.Empty)) break;

@@ -16,7 +16,7 @@ namespace pLdwZPwK1eRUE1aNPf
       internal static bool WasStarted;
       internal static bool Completed;
       internal static bool IsPending;
-      internal static string kDDa2iljut;
+      internal static string DriveSerialSuffix;
       internal static string ExpectedSuffix;
       internal static ArrayList AllowedSegments;
       internal static ArrayList KnownSegments;

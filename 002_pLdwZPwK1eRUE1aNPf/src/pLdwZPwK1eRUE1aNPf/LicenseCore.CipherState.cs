@@ -22,14 +22,14 @@ namespace pLdwZPwK1eRUE1aNPf
         attemptedInit = true;
         // Lines 24 to 31 sit outside any try. If the transform gives fewer than 12 bytes, indexing
         // byte 11 throws to the caller, and the flag is already set.
-        byte[] bytes1 = (byte[]) TransformBytes(((Encoding) GetUnicodeEncoding()).GetBytes((string) GetOlpValue()));
+        byte[] bytes1 = (byte[]) TransformBytes(((Encoding) GetUnicodeEncoding()).GetBytes((string) GetDriveSerialValue()));
         // A segment is always made of transformed bytes 3 and 11. Each is formatted with string
         // 996, and the result is uppercased, so lists only ever hold uppercase segments that
         // compare exactly.
-        kDDa2iljut = bytes1[3].ToString((string) LookupString(996));
-        kDDa2iljut = (string) ConcatStrings((object) kDDa2iljut, (object) bytes1[11].ToString((string) LookupString(996)));
-        kDDa2iljut = (string) ToUpperText((object) kDDa2iljut);
-        byte[] bytes2 = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetDfoValue()));
+        DriveSerialSuffix = bytes1[3].ToString((string) LookupString(996));
+        DriveSerialSuffix = (string) ConcatStrings((object) DriveSerialSuffix, (object) bytes1[11].ToString((string) LookupString(996)));
+        DriveSerialSuffix = (string) ToUpperText((object) DriveSerialSuffix);
+        byte[] bytes2 = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetCombinedIdentifierValue()));
         ExpectedSuffix = bytes2[3].ToString((string) LookupString(996));
         ExpectedSuffix = (string) ConcatStrings((object) ExpectedSuffix, (object) bytes2[11].ToString((string) LookupString(996)));
         ExpectedSuffix = ExpectedSuffix.ToUpper();
@@ -98,23 +98,23 @@ namespace pLdwZPwK1eRUE1aNPf
         catch
         {
         }
-        // The board, string 94 and BIOS values share this try. If an earlier lookup throws, the
+        // The three adapter address values share this try. If an earlier lookup throws, the
         // later ones and both adapter queries are skipped.
         try
         {
-          byte[] bytes3 = ByteTransforms.Transform((byte[]) EncodeString((object) Encoding.Unicode, (object) LicenseCore.GetBoardSerial()));
+          byte[] bytes3 = ByteTransforms.Transform((byte[]) EncodeString((object) Encoding.Unicode, (object) LicenseCore.GetSubnetMacAddress()));
           string s1 = bytes3[3].ToString((string) LookupString(996));
           s1 = (string) ConcatStrings((object) s1, (object) bytes3[11].ToString((string) LookupString(996)));
           s1 = s1.ToUpper();
           if (!ListContains((object) KnownSegments, (object) s1))
             AddToList((object) KnownSegments, (object) s1);
-          byte[] bytes4 = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetWnjValue()));
+          byte[] bytes4 = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetFirstAdapterAddressValue()));
           string s2 = bytes4[3].ToString((string) LookupString(996));
           s2 += bytes4[11].ToString((string) LookupString(996));
           s2 = (string) ToUpperText((object) s2);
           if (!ListContains((object) KnownSegments, (object) s2))
             AddToList((object) KnownSegments, (object) s2);
-          byte[] bytes5 = (byte[]) TransformBytes((object) ((Encoding) GetUnicodeEncoding()).GetBytes(LicenseCore.GetBiosSerial()));
+          byte[] bytes5 = (byte[]) TransformBytes((object) ((Encoding) GetUnicodeEncoding()).GetBytes(LicenseCore.GetIpAdapterMacAddress()));
           string s3 = bytes5[3].ToString((string) LookupString(996));
           s3 += bytes5[11].ToString(ByteTransforms.GetString(996));
           s3 = (string) ToUpperText((object) s3);
@@ -271,7 +271,7 @@ namespace pLdwZPwK1eRUE1aNPf
         LicenseCore.CipherState.IsPending = false;
         // Both suffix fields start empty, and the lists start empty. They are filled only by
         // CollectSegments.
-        LicenseCore.CipherState.kDDa2iljut = "";
+        LicenseCore.CipherState.DriveSerialSuffix = "";
         LicenseCore.CipherState.ExpectedSuffix = "";
         LicenseCore.CipherState.AllowedSegments = new ArrayList();
         LicenseCore.CipherState.KnownSegments = new ArrayList();

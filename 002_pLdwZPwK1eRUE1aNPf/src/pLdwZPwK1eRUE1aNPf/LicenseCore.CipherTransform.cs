@@ -105,12 +105,12 @@ namespace pLdwZPwK1eRUE1aNPf
 				IsSigned = bool.Parse(element.GetValue((string)ResolveString(10990)));
 				Margin = int.Parse(element.GetValue((string)ResolveString(10546)));
 				MaxDevices = int.Parse(element.GetValue((string)ResolveString(10594)));
-				string roll = element.GetValue((string)ResolveString(12102));
+				string archiveText = element.GetValue((string)ResolveString(12102));
 				int byteLength = ((string)ResolveString(1632)).Length;
-				byte[] archive = new byte[roll.Length / byteLength];
+				byte[] archive = new byte[archiveText.Length / byteLength];
 				for (int i = 0; i < archive.Length; i++)
 				{
-					archive[i] = byte.Parse(roll.Substring(i * byteLength, byteLength));
+					archive[i] = byte.Parse(archiveText.Substring(i * byteLength, byteLength));
 				}
 				Archive = new CipherPayload(new MemoryStream(archive));
 				Author = element.GetValue((string)ResolveString(11974));
@@ -161,9 +161,9 @@ namespace pLdwZPwK1eRUE1aNPf
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static void ClearProvider(object provider) { ((AsymmetricAlgorithm)provider).Clear(); }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static object D4vQFeE26MjNcXCQ1Kx(object text) { return ((string)text).Trim(); }
+			internal static object TrimText(object text) { return ((string)text).Trim(); }
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			internal static void quSUvFEj3RWgyhrX3bU(object payload, object path) { ((CipherPayload)payload).Save((string)path); }
+			internal static void SavePayload(object payload, object path) { ((CipherPayload)payload).Save((string)path); }
 		}
 	}
 }

@@ -15,7 +15,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 		private string AlternateKey = "";
 
-		private string KeyHex = "";
+		private string PrimaryIv = "";
 
 		private string AlternateIv = "";
 
@@ -59,13 +59,13 @@ namespace pLdwZPwK1eRUE1aNPf
 
 		private static bool SlotFlag10;
 
-		private static string psfaps6Dvx = "";
+		private static string SlotText11 = "";
 
-		private static bool Meha7IvnNi;
+		private static bool SlotFlag11;
 
 		private static string SlotText12 = "";
 
-		private static bool EimaOa4NyO;
+		private static bool SlotFlag12;
 
 		private static string SlotText13 = "";
 
@@ -90,7 +90,7 @@ namespace pLdwZPwK1eRUE1aNPf
 		{
 			ResetSession();
 			PrimaryKey = (string)BoxInt(494);
-			KeyHex = ByteTransforms.Qim2yZOru(562);
+			PrimaryIv = ByteTransforms.Qim2yZOru(562);
 			AlternateKey = (string)BoxInt(598);
 			AlternateIv = (string)BoxInt(666);
 		}
@@ -99,10 +99,10 @@ namespace pLdwZPwK1eRUE1aNPf
 		public byte[] EncryptFile(string path, bool useAlternate)
 		{
 			FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array = new byte[GetStreamLength(fileStream)];
-			ReadStream(fileStream, array, 0, array.Length);
+			byte[] fileBytes = new byte[GetStreamLength(fileStream)];
+			ReadStream(fileStream, fileBytes, 0, fileBytes.Length);
 			MemoryStream memoryStream = new MemoryStream();
-			WriteStream(memoryStream, array, 0, array.Length);
+			WriteStream(memoryStream, fileBytes, 0, fileBytes.Length);
 			CloseStream(fileStream);
 			return EncryptStreamToBytes(memoryStream, useAlternate);
 		}
@@ -110,13 +110,13 @@ namespace pLdwZPwK1eRUE1aNPf
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public void EncryptStringToFile(string text, string path)
 		{
-			byte[] array = (byte[])GetEncodedBytes(Encoding.Unicode, text);
+			byte[] textBytes = (byte[])GetEncodedBytes(Encoding.Unicode, text);
 			MemoryStream memoryStream = new MemoryStream();
-			memoryStream.Write(array, 0, array.Length);
-			byte[] array2 = EncryptStreamToBytes(memoryStream, true);
+			memoryStream.Write(textBytes, 0, textBytes.Length);
+			byte[] encrypted = EncryptStreamToBytes(memoryStream, true);
 			Directory.CreateDirectory((string)GetDirectory(path));
 			FileStream fileStream = new FileStream(path, FileMode.Create, FileAccess.ReadWrite);
-			WriteStream(fileStream, array2, 0, array2.Length);
+			WriteStream(fileStream, encrypted, 0, encrypted.Length);
 			CloseStream(fileStream);
 		}
 
@@ -124,23 +124,23 @@ namespace pLdwZPwK1eRUE1aNPf
 		public string DecryptFileToString(string path)
 		{
 			FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read);
-			byte[] array = new byte[GetStreamLength(fileStream)];
-			fileStream.Read(array, 0, array.Length);
+			byte[] fileBytes = new byte[GetStreamLength(fileStream)];
+			fileStream.Read(fileBytes, 0, fileBytes.Length);
 			fileStream.Close();
 			MemoryStream memoryStream = new MemoryStream();
-			WriteStream(memoryStream, array, 0, array.Length);
-			byte[] array2 = DecryptStreamToBytes(memoryStream, true);
-			return (string)DecodeBytes(GetUnicodeEncoding(), array2, 0, array2.Length);
+			WriteStream(memoryStream, fileBytes, 0, fileBytes.Length);
+			byte[] decrypted = DecryptStreamToBytes(memoryStream, true);
+			return (string)DecodeBytes(GetUnicodeEncoding(), decrypted, 0, decrypted.Length);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		public byte[] DecryptFileWithKey(string path, byte[] key)
 		{
 			FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array = new byte[GetStreamLength(fileStream)];
-			ReadStream(fileStream, array, 0, array.Length);
+			byte[] fileBytes = new byte[GetStreamLength(fileStream)];
+			ReadStream(fileStream, fileBytes, 0, fileBytes.Length);
 			CloseStream(fileStream);
-			return DecryptBytes(array, key);
+			return DecryptBytes(fileBytes, key);
 		}
 
 		[MethodImpl(MethodImplOptions.NoInlining)]
@@ -149,26 +149,26 @@ namespace pLdwZPwK1eRUE1aNPf
 			int errorLine = 0;
 			try
 			{
-				string text = PrimaryKey;
-				string text2 = KeyHex;
+				string keyText = PrimaryKey;
+				string ivText = PrimaryIv;
 				if (useAlternate)
 				{
-					text = AlternateKey;
-					text2 = AlternateIv;
+					keyText = AlternateKey;
+					ivText = AlternateIv;
 				}
-				byte[] array = new byte[GetTextLength(text)];
-				for (int i = 0; i < GetTextLength(text); i++)
+				byte[] keyBytes = new byte[GetTextLength(keyText)];
+				for (int i = 0; i < GetTextLength(keyText); i++)
 				{
-					array[i] = CharToByte(GetCharAt(text, i));
+					keyBytes[i] = CharToByte(GetCharAt(keyText, i));
 				}
-				byte[] array2 = new byte[GetTextLength(text2)];
-				for (int j = 0; j < GetTextLength(text2); j++)
+				byte[] ivBytes = new byte[GetTextLength(ivText)];
+				for (int j = 0; j < GetTextLength(ivText); j++)
 				{
-					array2[j] = CharToByte(GetCharAt(text2, j));
+					ivBytes[j] = CharToByte(GetCharAt(ivText, j));
 				}
 				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
-				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptorFor(symmetricAlgorithm, array, array2);
+				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptorFor(symmetricAlgorithm, keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
 				CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
 				byte[] data = source.ToArray();
@@ -198,20 +198,17 @@ namespace pLdwZPwK1eRUE1aNPf
 			int errorLine = 0;
 			try
 			{
-				byte[] array2 = iv;
-				byte[] array3 = key;
 				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
-				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptorFor(symmetricAlgorithm, array3, array2);
+				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptorFor(symmetricAlgorithm, key, iv);
 				MemoryStream memoryStream = new MemoryStream();
 				CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
-				byte[] input = data;
-				WriteStream(cryptoStream, input, 0, input.Length);
+				WriteStream(cryptoStream, data, 0, data.Length);
 				FlushCryptoStream(cryptoStream);
-				byte[] array4 = memoryStream.ToArray();
+				byte[] result = memoryStream.ToArray();
 				memoryStream.Close();
 				cryptoStream.Close();
-				return array4;
+				return result;
 			}
 			catch (Exception ex)
 			{
@@ -261,30 +258,29 @@ namespace pLdwZPwK1eRUE1aNPf
 			int errorLine = 0;
 			try
 			{
-				string text = PrimaryKey;
-				string text2 = KeyHex;
+				string keyText = PrimaryKey;
+				string ivText = PrimaryIv;
 				if (useAlternate)
 				{
-					text = AlternateKey;
-					text2 = AlternateIv;
+					keyText = AlternateKey;
+					ivText = AlternateIv;
 				}
-				byte[] array = new byte[text.Length];
-				for (int i = 0; i < GetTextLength(text); i++)
+				byte[] keyBytes = new byte[keyText.Length];
+				for (int i = 0; i < GetTextLength(keyText); i++)
 				{
-					array[i] = Convert.ToByte(GetCharAt(text, i));
+					keyBytes[i] = Convert.ToByte(GetCharAt(keyText, i));
 				}
-				byte[] array2 = new byte[text2.Length];
-				for (int j = 0; j < GetTextLength(text2); j++)
+				byte[] ivBytes = new byte[ivText.Length];
+				for (int j = 0; j < GetTextLength(ivText); j++)
 				{
-					array2[j] = Convert.ToByte(GetCharAt(text2, j));
+					ivBytes[j] = Convert.ToByte(GetCharAt(ivText, j));
 				}
 				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
-				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptorFor(symmetricAlgorithm, array, array2);
+				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateEncryptorFor(symmetricAlgorithm, keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
 				CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
-				byte[] input = data;
-				WriteStream(cryptoStream, input, 0, input.Length);
+				WriteStream(cryptoStream, data, 0, data.Length);
 				FlushCryptoStream(cryptoStream);
 				byte[] result = (byte[])ToByteArray(memoryStream);
 				memoryStream.Close();
@@ -310,29 +306,28 @@ namespace pLdwZPwK1eRUE1aNPf
 			int errorLine = 0;
 			try
 			{
-				string text = KeyHex;
+				string ivText = PrimaryIv;
 				if (useAlternate)
 				{
-					text = AlternateIv;
+					ivText = AlternateIv;
 				}
-				byte[] array2 = key;
-				byte[] array3 = new byte[GetTextLength(text)];
-				for (int i = 0; i < GetTextLength(text); i++)
+				byte[] ivBytes = new byte[GetTextLength(ivText)];
+				for (int i = 0; i < GetTextLength(ivText); i++)
 				{
-					array3[i] = CharToByte(GetCharAt(text, i));
+					ivBytes[i] = CharToByte(GetCharAt(ivText, i));
 				}
 				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
-				ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateEncryptor(array2, array3);
+				ICryptoTransform cryptoTransform = symmetricAlgorithm.CreateEncryptor(key, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
 				CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
-				byte[] array6 = (byte[])ToByteArray(source);
-				WriteStream(cryptoStream, array6, 0, array6.Length);
+				byte[] plain = (byte[])ToByteArray(source);
+				WriteStream(cryptoStream, plain, 0, plain.Length);
 				cryptoStream.FlushFinalBlock();
-				byte[] array5 = (byte[])ToByteArray(memoryStream);
+				byte[] result = (byte[])ToByteArray(memoryStream);
 				CloseStream(memoryStream);
 				CloseStream(cryptoStream);
-				return array5;
+				return result;
 			}
 			catch (Exception ex)
 			{
@@ -351,10 +346,10 @@ namespace pLdwZPwK1eRUE1aNPf
 		public byte[] DecryptFileToBytes(string path, bool useAlternate)
 		{
 			FileStream fileStream = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read);
-			byte[] array = new byte[fileStream.Length];
-			fileStream.Read(array, 0, array.Length);
+			byte[] fileBytes = new byte[fileStream.Length];
+			fileStream.Read(fileBytes, 0, fileBytes.Length);
 			MemoryStream memoryStream = new MemoryStream();
-			WriteStream(memoryStream, array, 0, array.Length);
+			WriteStream(memoryStream, fileBytes, 0, fileBytes.Length);
 			fileStream.Close();
 			return DecryptStreamToBytes(memoryStream, useAlternate);
 		}
@@ -364,35 +359,35 @@ namespace pLdwZPwK1eRUE1aNPf
 		{
 			try
 			{
-				string text2 = PrimaryKey;
-				string text = KeyHex;
+				string keyText = PrimaryKey;
+				string ivText = PrimaryIv;
 				if (useAlternate)
 				{
-					text2 = AlternateKey;
-					text = AlternateIv;
+					keyText = AlternateKey;
+					ivText = AlternateIv;
 				}
-				byte[] array2 = new byte[GetTextLength(text2)];
-				for (int i = 0; i < GetTextLength(text2); i++)
+				byte[] keyBytes = new byte[GetTextLength(keyText)];
+				for (int i = 0; i < GetTextLength(keyText); i++)
 				{
-					array2[i] = CharToByte(GetCharAt(text2, i));
+					keyBytes[i] = CharToByte(GetCharAt(keyText, i));
 				}
-				byte[] array = new byte[GetTextLength(text)];
-				for (int j = 0; j < GetTextLength(text); j++)
+				byte[] ivBytes = new byte[GetTextLength(ivText)];
+				for (int j = 0; j < GetTextLength(ivText); j++)
 				{
-					array[j] = CharToByte(text[j]);
+					ivBytes[j] = CharToByte(ivText[j]);
 				}
 				SymmetricAlgorithm symmetricAlgorithm = (SymmetricAlgorithm)CreateProvider();
 				SetCipherMode(symmetricAlgorithm, CipherMode.CBC);
-				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateDecryptorFor(symmetricAlgorithm, array2, array);
+				ICryptoTransform cryptoTransform = (ICryptoTransform)CreateDecryptorFor(symmetricAlgorithm, keyBytes, ivBytes);
 				MemoryStream memoryStream = new MemoryStream();
 				CryptoStream cryptoStream = new CryptoStream(memoryStream, cryptoTransform, CryptoStreamMode.Write);
-				byte[] array4 = source.ToArray();
-				WriteStream(cryptoStream, array4, 0, array4.Length);
+				byte[] plain = source.ToArray();
+				WriteStream(cryptoStream, plain, 0, plain.Length);
 				cryptoStream.FlushFinalBlock();
-				byte[] array3 = (byte[])ToByteArray(memoryStream);
+				byte[] result = (byte[])ToByteArray(memoryStream);
 				CloseStream(memoryStream);
 				CloseStream(cryptoStream);
-				return array3;
+				return result;
 			}
 			catch
 			{

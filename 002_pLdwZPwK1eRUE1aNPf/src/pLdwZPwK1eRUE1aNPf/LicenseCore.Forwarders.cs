@@ -94,9 +94,9 @@ namespace pLdwZPwK1eRUE1aNPf
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetDefaultItem() { return GetComputerUuid(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetCachedItem() { return GetDiskSerial(); }
+		internal static object GetCachedItem() { return GetFirstMacAddress(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetRootItem() { return GetAdapterMacAddress(); }
+		internal static object GetRootItem() { return GetProcessorUniqueId(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetNextItem() { return GetCombinedIdentifier(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]

@@ -45,15 +45,15 @@ namespace pLdwZPwK1eRUE1aNPf
 		[StructLayout(LayoutKind.Sequential, CharSet = CharSet.Ansi)]
 		internal struct AdapterInfo
 		{
-			public IntPtr QGVBlXrP5h;
+			public IntPtr Next;
 			public int ComboIndex;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 260)]
 			public string AdapterName;
 			[MarshalAs(UnmanagedType.ByValTStr, SizeConst = 132)]
 			public string Description;
-			public uint RGAB2Vw03y;
+			public uint AddressLength;
 			[MarshalAs(UnmanagedType.ByValArray, SizeConst = 8)]
-			public byte[] kMTBY2QpjE;
+			public byte[] Address;
 		}
 
 		internal enum StoragePropertyId

@@ -51,11 +51,11 @@ namespace pLdwZPwK1eRUE1aNPf
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object GetUnicodeEncoding() { return Encoding.Unicode; }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetOlpValue() { return LicenseCore.GetMacAddress(); }
+			internal static object GetDriveSerialValue() { return LicenseCore.GetDriveSerialNumber(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object TransformBytes(object data) { return ByteTransforms.Transform((byte[])data); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetDfoValue() { return LicenseCore.GetCombinedIdentifier(); }
+			internal static object GetCombinedIdentifierValue() { return LicenseCore.GetCombinedIdentifier(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object EncodeString(object encoding, object text) { return ((Encoding)encoding).GetBytes((string)text); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
@@ -69,7 +69,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static void DisposeObject(object disposable) { ((IDisposable)disposable).Dispose(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-			internal static object GetWnjValue() { return LicenseCore.NestedSource.GetFirstAdapterAddress(); }
+			internal static object GetFirstAdapterAddressValue() { return LicenseCore.NestedSource.GetFirstAdapterAddress(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
 			internal static object QueryManagementObjects(object searcher) { return ((ManagementObjectSearcher)searcher).Get(); }
 			[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]

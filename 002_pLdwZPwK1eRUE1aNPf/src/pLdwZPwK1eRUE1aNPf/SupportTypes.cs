@@ -13,22 +13,22 @@ namespace pLdwZPwK1eRUE1aNPf
 			/// Extended Euclid on (modulus, value). Only the quotients are kept, to build the
 			/// coefficient step by step under the modulus.
 			/// </summary>
-			public static BigNumber ModularPower(BigNumber value, BigNumber modulus)
+			public static BigNumber ModularInverse(BigNumber value, BigNumber modulus)
 			{
-				// A modulus held in one word takes a separate path through PjWBdXhsC1 and skips
+				// A modulus held in one word takes a separate path through Remainder and skips
 				// the loop.
-				if (modulus.bWDBVk9WDN == 1u)
+				if (modulus.WordCount == 1u)
 				{
-					return (BigNumber)PjWBdXhsC1(value, modulus.QP6BHT4PSy[0]);
+					return Remainder(value, modulus.Words[0]);
 				}
 
 				BigNumber[] p = new BigNumber[2];
-				p[0] = (BigNumber)0;
-				p[1] = (BigNumber)1;
+				p[0] = 0;
+				p[1] = 1;
 				BigNumber[] q = new BigNumber[2];
 				BigNumber[] r = new BigNumber[2];
-				r[0] = (BigNumber)0;
-				r[1] = (BigNumber)0;
+				r[0] = 0;
+				r[1] = 0;
 
 				int step = 0;
 				BigNumber a = modulus;
@@ -41,13 +41,13 @@ namespace pLdwZPwK1eRUE1aNPf
 					// starts on the third pass.
 					if (step > 1)
 					{
-						BigNumber next = multiplier.gWLBhpjHmN(p[0], p[1] * q[0]);
+						BigNumber next = multiplier.Subtract(p[0], p[1] * q[0]);
 						p[0] = p[1];
 						p[1] = next;
 					}
 
-					// FJCBmhv7kQ returns the quotient in slot 0 and the remainder in slot 1.
-					BigNumber[] quotientAndRemainder = (BigNumber[])FJCBmhv7kQ(a, b);
+					// DivRem returns the quotient in slot 0 and the remainder in slot 1.
+					BigNumber[] quotientAndRemainder = (BigNumber[])DivRem(a, b);
 					q[0] = q[1];
 					q[1] = quotientAndRemainder[0];
 					r[0] = r[1];
@@ -58,9 +58,8 @@ namespace pLdwZPwK1eRUE1aNPf
 					step++;
 				}
 
-				// r[0] is the last nonzero remainder, which is the gcd. With modulus 7 and value 3
-				// the remainders are 1 and then 0, so the gcd is 1 and the check passes. Any other
-				// gcd means no inverse exists.
+				// r[0] is the last nonzero remainder, which is the gcd. Any gcd but 1 means no
+				// inverse exists.
 				if (r[0] != 1u)
 				{
 					throw new ArithmeticException(ByteTransforms.Qim2yZOru(2350));
@@ -68,12 +67,12 @@ namespace pLdwZPwK1eRUE1aNPf
 
 				// Applies the final coefficient update, which the loop skipped when b reached
 				// zero.
-				return multiplier.gWLBhpjHmN(p[0], p[1] * q[0]);
+				return multiplier.Subtract(p[0], p[1] * q[0]);
 			}
 
 			internal static void ReleaseValue(object value)
 			{
-				((BigNumber)value).llRBB81OI7();
+				((BigNumber)value).Clear();
 			}
 
 			internal static object BoxUInt(uint value)
@@ -83,7 +82,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 			internal static DivisionResult DivideBoxed(object left, object right)
 			{
-				return jDGB0B7BX7((BigNumber)left, (BigNumber)right);
+				return Divide((BigNumber)left, (BigNumber)right);
 			}
 
 			internal static object BoxInt(int value)
@@ -93,7 +92,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 			internal static object RaiseBoxed(object value, uint exponent)
 			{
-				return wi2BUV3AjB((BigNumber)value, exponent);
+				return Pow((BigNumber)value, exponent);
 			}
 
 			internal static object ShiftLeftBoxed(object value, int shift)
@@ -118,7 +117,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 			internal static uint ModulusToUInt(object value, uint modulus)
 			{
-				return PjWBdXhsC1((BigNumber)value, modulus);
+				return Remainder((BigNumber)value, modulus);
 			}
 
 			internal static object MultiplyBoxed(object left, object right)
@@ -128,7 +127,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 			internal static object DivModBoxed(object left, object right)
 			{
-				return FJCBmhv7kQ((BigNumber)left, (BigNumber)right);
+				return DivRem((BigNumber)left, (BigNumber)right);
 			}
 
 			internal static bool NotEqualsUInt(object left, uint right)
@@ -141,9 +140,9 @@ namespace pLdwZPwK1eRUE1aNPf
 				return ByteTransforms.Qim2yZOru(id);
 			}
 
-			internal static object MultiplyModBoxed(object multiplier, object left, object right)
+			internal static object SubtractModBoxed(object multiplier, object left, object right)
 			{
-				return ((ModularMultiplier)multiplier).gWLBhpjHmN((BigNumber)left, (BigNumber)right);
+				return ((ModularMultiplier)multiplier).Subtract((BigNumber)left, (BigNumber)right);
 			}
 		}
 
@@ -189,11 +188,11 @@ namespace pLdwZPwK1eRUE1aNPf
 					if (result == 0)
 					{
 						AdapterInfo info = (AdapterInfo)Marshal.PtrToStructure(buffer, typeof(AdapterInfo));
-						// Only the first RGAB2Vw03y bytes of the address array are valid; each
+						// Only the first AddressLength bytes of the address array are valid; each
 						// byte is formatted and appended in order.
-						for (int i = 0; i < info.RGAB2Vw03y; i++)
+						for (int i = 0; i < info.AddressLength; i++)
 						{
-							address = string.Concat(address, info.kMTBY2QpjE[i].ToString(ByteTransforms.Qim2yZOru(996)));
+							address = string.Concat(address, info.Address[i].ToString(ByteTransforms.Qim2yZOru(996)));
 						}
 					}
 
@@ -221,19 +220,19 @@ namespace pLdwZPwK1eRUE1aNPf
 
 					if (result == 0)
 					{
-						// The records form a linked list inside the one buffer. QGVBlXrP5h points
+						// The records form a linked list inside the one buffer. Next points
 						// to the next record and is zero on the last.
 						IntPtr current = buffer;
 						do
 						{
 							string address = string.Empty;
 							AdapterInfo info = (AdapterInfo)Marshal.PtrToStructure(current, typeof(AdapterInfo));
-							for (int i = 0; i < info.RGAB2Vw03y; i++)
+							for (int i = 0; i < info.AddressLength; i++)
 							{
-								address = string.Concat(address, info.kMTBY2QpjE[i].ToString(ByteTransforms.Qim2yZOru(996)));
+								address = string.Concat(address, info.Address[i].ToString(ByteTransforms.Qim2yZOru(996)));
 							}
 							addresses.Add(address);
-							current = info.QGVBlXrP5h;
+							current = info.Next;
 						}
 						while (current != IntPtr.Zero);
 					}
