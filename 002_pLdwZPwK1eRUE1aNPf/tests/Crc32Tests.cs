@@ -34,7 +34,7 @@ public class Crc32Tests
     {
         try
         {
-            LicenseCore.Crc32.ComputeHash3(new byte[] { 1 });
+            LicenseCore.Crc32.ComputeHash(new byte[] { 1 });
             AppDomain.CurrentDomain.SetData("result", "hashed");
         }
         catch (InvalidOperationException)

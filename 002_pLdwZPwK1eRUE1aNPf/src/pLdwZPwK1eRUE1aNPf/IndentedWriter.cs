@@ -64,7 +64,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 state = WriterState.Closed;
             }
 
-            public void Flush2()
+            public void Flush()
             {
                 FlushWriter(writer);
             }

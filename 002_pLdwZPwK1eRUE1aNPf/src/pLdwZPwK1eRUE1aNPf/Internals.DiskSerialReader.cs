@@ -246,7 +246,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                         SetKeyBytes(new byte[GetStreamLength(GetBaseStream(reader))]);
                         // The length is read from the underlying stream, so the whole file, all 32
                         // bytes, becomes the key.
-                        SetKeyBytes((byte[])ReadBytes2(reader, (int)GetStreamLength(GetBaseStream(reader))));
+                        SetKeyBytes((byte[])ReadBytes(reader, (int)GetStreamLength(GetBaseStream(reader))));
 
                         keyRead = true;
                         isLoaded = true;
@@ -262,7 +262,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                         StreamReader textReader = new StreamReader(path);
 
                         try {
-                            string line = (string)ReadLine2(textReader);
+                            string line = (string)ReadLine(textReader);
                             parts = (string[])SplitText(line, new char[] { '|' });
                             // Only the first line is parsed. A line without '|' leaves parts with
                             // one element, so reading parts[1] throws, the outer catch swallows
@@ -309,7 +309,7 @@ namespace pLdwZPwK1eRUE1aNPf {
                             keyBytes = new byte[32];
 
                             for (int index = 0; index < 32; index++) {
-                                keyBytes[index] = (byte)((char[])ToCharArray2(text))[index];
+                                keyBytes[index] = (byte)((char[])ToCharArray(text))[index];
                             }
 
                             isLoaded = true;

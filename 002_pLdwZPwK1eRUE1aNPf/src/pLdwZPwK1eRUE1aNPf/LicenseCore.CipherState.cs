@@ -20,34 +20,34 @@ namespace pLdwZPwK1eRUE1aNPf
         if (attemptedInit)
           return;
         attemptedInit = true;
-        // Lines 24 to 31 sit outside any try. If the transform gives fewer than 12 bytes, indexing
-        // byte 11 throws to the caller, and the flag is already set.
-        byte[] bytes1 = (byte[]) TransformBytes(((Encoding) GetUnicodeEncoding()).GetBytes((string) GetDriveSerialValue()));
+        // The two suffixes below sit outside any try. If the transform gives fewer than 12 bytes,
+        // indexing byte 11 throws to the caller, and the flag is already set.
+        byte[] driveSerialBytes = (byte[]) TransformBytes(((Encoding) GetUnicodeEncoding()).GetBytes((string) GetDriveSerialValue()));
         // A segment is always made of transformed bytes 3 and 11. Each is formatted with string
         // 996, and the result is uppercased, so lists only ever hold uppercase segments that
         // compare exactly.
-        DriveSerialSuffix = bytes1[3].ToString((string) LookupString(996));
-        DriveSerialSuffix = (string) ConcatStrings((object) DriveSerialSuffix, (object) bytes1[11].ToString((string) LookupString(996)));
-        DriveSerialSuffix = (string) ToUpperText((object) DriveSerialSuffix);
-        byte[] bytes2 = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetCombinedIdentifierValue()));
-        ExpectedSuffix = bytes2[3].ToString((string) LookupString(996));
-        ExpectedSuffix = (string) ConcatStrings((object) ExpectedSuffix, (object) bytes2[11].ToString((string) LookupString(996)));
+        DriveSerialSuffix = driveSerialBytes[3].ToString((string) LookupString(996));
+        DriveSerialSuffix = (string) ConcatStrings(DriveSerialSuffix, driveSerialBytes[11].ToString((string) LookupString(996)));
+        DriveSerialSuffix = (string) ToUpperText(DriveSerialSuffix);
+        byte[] combinedBytes = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetCombinedIdentifierValue()));
+        ExpectedSuffix = combinedBytes[3].ToString((string) LookupString(996));
+        ExpectedSuffix = (string) ConcatStrings(ExpectedSuffix, combinedBytes[11].ToString((string) LookupString(996)));
         ExpectedSuffix = ExpectedSuffix.ToUpper();
         try
         {
-          string str = LicenseCore.NestedSource.GetFirstAdapterAddress();
+          string adapterAddress = LicenseCore.NestedSource.GetFirstAdapterAddress();
           // Only a 12-character identifier counts, and only when it differs from string 1710. Null
           // or other lengths are dropped silently.
-          if (str != null && GetStringLength((object) str) == 12 && StringNotEquals((object) str, LookupString(1710)))
+          if (adapterAddress != null && GetStringLength(adapterAddress) == 12 && StringNotEquals(adapterAddress, LookupString(1710)))
           {
-            byte[] bytes = (byte[]) TransformBytes((object) Encoding.Unicode.GetBytes(str));
-            string s = bytes[3].ToString(ByteTransforms.GetString(996));
-            s += bytes[11].ToString((string) LookupString(996));
-            s = (string) ToUpperText((object) s);
+            byte[] addressBytes = (byte[]) TransformBytes(Encoding.Unicode.GetBytes(adapterAddress));
+            string segment = addressBytes[3].ToString(ByteTransforms.GetString(996));
+            segment += addressBytes[11].ToString((string) LookupString(996));
+            segment = (string) ToUpperText(segment);
             // The check keeps each segment in the list only once, so the same value from several
             // sources does not pile up.
-            if (!AllowedSegments.Contains((object) s))
-              AllowedSegments.Add((object) s);
+            if (!AllowedSegments.Contains(segment))
+              AllowedSegments.Add(segment);
           }
         }
         catch
@@ -57,29 +57,29 @@ namespace pLdwZPwK1eRUE1aNPf
         // does not stop the next source.
         try
         {
-          ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator) GetManagementEnumerator((object) new ManagementClass((string) LookupString(1492)).GetInstances());
+          ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator) GetManagementEnumerator(new ManagementClass((string) LookupString(1492)).GetInstances());
           try
           {
-            while (MoveNextManagement((object) enumerator))
+            while (MoveNextManagement(enumerator))
             {
               ManagementObject current = (ManagementObject) enumerator.Current;
               // This per-object try means one bad instance skips only itself, not the rest of the
               // enumeration.
               try
               {
-                if (GetManagementProperty((object) current, LookupString(1584)) != null)
+                if (GetManagementProperty(current, LookupString(1584)) != null)
                 {
                   // String 1608 is removed after uppercasing, and the 12-character rule is applied
                   // to what remains.
-                  string s = (string) ReplaceText((object) current[(string) LookupString(1584)].ToString().ToUpper(), LookupString(1608), (object) "");
-                  if (GetStringLength((object) s) == 12 && s != ByteTransforms.GetString(1710))
+                  string serial = (string) ReplaceText(current[(string) LookupString(1584)].ToString().ToUpper(), LookupString(1608), "");
+                  if (GetStringLength(serial) == 12 && serial != ByteTransforms.GetString(1710))
                   {
-                    byte[] bytes = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), (object) s));
-                    string segment = bytes[3].ToString((string) LookupString(996));
-                    segment += bytes[11].ToString((string) LookupString(996));
-                    segment = (string) ToUpperText((object) segment);
-                    if (!ListContains((object) AllowedSegments, (object) segment))
-                      AddToList((object) AllowedSegments, (object) segment);
+                    byte[] serialBytes = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), serial));
+                    string segment = serialBytes[3].ToString((string) LookupString(996));
+                    segment += serialBytes[11].ToString((string) LookupString(996));
+                    segment = (string) ToUpperText(segment);
+                    if (!ListContains(AllowedSegments, segment))
+                      AddToList(AllowedSegments, segment);
                   }
                 }
               }
@@ -92,7 +92,7 @@ namespace pLdwZPwK1eRUE1aNPf
           {
             // The enumerator is disposed by hand because it is created outside a using block.
             if (enumerator != null)
-              DisposeObject((object) enumerator);
+              DisposeObject(enumerator);
           }
         }
         catch
@@ -102,98 +102,98 @@ namespace pLdwZPwK1eRUE1aNPf
         // later ones and both adapter queries are skipped.
         try
         {
-          byte[] bytes3 = ByteTransforms.Transform((byte[]) EncodeString((object) Encoding.Unicode, (object) LicenseCore.GetSubnetMacAddress()));
-          string s1 = bytes3[3].ToString((string) LookupString(996));
-          s1 = (string) ConcatStrings((object) s1, (object) bytes3[11].ToString((string) LookupString(996)));
-          s1 = s1.ToUpper();
-          if (!ListContains((object) KnownSegments, (object) s1))
-            AddToList((object) KnownSegments, (object) s1);
-          byte[] bytes4 = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetFirstAdapterAddressValue()));
-          string s2 = bytes4[3].ToString((string) LookupString(996));
-          s2 += bytes4[11].ToString((string) LookupString(996));
-          s2 = (string) ToUpperText((object) s2);
-          if (!ListContains((object) KnownSegments, (object) s2))
-            AddToList((object) KnownSegments, (object) s2);
-          byte[] bytes5 = (byte[]) TransformBytes((object) ((Encoding) GetUnicodeEncoding()).GetBytes(LicenseCore.GetIpAdapterMacAddress()));
-          string s3 = bytes5[3].ToString((string) LookupString(996));
-          s3 += bytes5[11].ToString(ByteTransforms.GetString(996));
-          s3 = (string) ToUpperText((object) s3);
-          if (!KnownSegments.Contains((object) s3))
-            KnownSegments.Add((object) s3);
+          byte[] subnetMacBytes = ByteTransforms.Transform((byte[]) EncodeString(Encoding.Unicode, LicenseCore.GetSubnetMacAddress()));
+          string subnetSegment = subnetMacBytes[3].ToString((string) LookupString(996));
+          subnetSegment = (string) ConcatStrings(subnetSegment, subnetMacBytes[11].ToString((string) LookupString(996)));
+          subnetSegment = subnetSegment.ToUpper();
+          if (!ListContains(KnownSegments, subnetSegment))
+            AddToList(KnownSegments, subnetSegment);
+          byte[] firstAdapterBytes = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), GetFirstAdapterAddressValue()));
+          string firstAdapterSegment = firstAdapterBytes[3].ToString((string) LookupString(996));
+          firstAdapterSegment += firstAdapterBytes[11].ToString((string) LookupString(996));
+          firstAdapterSegment = (string) ToUpperText(firstAdapterSegment);
+          if (!ListContains(KnownSegments, firstAdapterSegment))
+            AddToList(KnownSegments, firstAdapterSegment);
+          byte[] ipAdapterMacBytes = (byte[]) TransformBytes(((Encoding) GetUnicodeEncoding()).GetBytes(LicenseCore.GetIpAdapterMacAddress()));
+          string ipAdapterSegment = ipAdapterMacBytes[3].ToString((string) LookupString(996));
+          ipAdapterSegment += ipAdapterMacBytes[11].ToString(ByteTransforms.GetString(996));
+          ipAdapterSegment = (string) ToUpperText(ipAdapterSegment);
+          if (!KnownSegments.Contains(ipAdapterSegment))
+            KnownSegments.Add(ipAdapterSegment);
           try
           {
-            using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator) GetManagementEnumerator(QueryManagementObjects((object) new ManagementObjectSearcher((string) LookupString(1192)))))
+            using (ManagementObjectCollection.ManagementObjectEnumerator enumerator = (ManagementObjectCollection.ManagementObjectEnumerator) GetManagementEnumerator(QueryManagementObjects(new ManagementObjectSearcher((string) LookupString(1192)))))
             {
-              while (MoveNextManagement((object) enumerator))
+              while (MoveNextManagement(enumerator))
               {
                 ManagementObject current = (ManagementObject) enumerator.Current;
                 // An object is kept only if property 1254 is present and property 1140 differs
                 // from both 1170 and 1180. If property 1096 equals 1274, the object is also
                 // dropped.
-                if (GetManagementProperty((object) current, LookupString(1254)) == null)
+                if (GetManagementProperty(current, LookupString(1254)) == null)
                   continue;
-                if (current[(string) LookupString(1140)] == null || !StringNotEquals((object) GetManagementProperty((object) current, (object) ByteTransforms.GetString(1140)).ToString(), LookupString(1170)))
+                if (current[(string) LookupString(1140)] == null || !StringNotEquals(GetManagementProperty(current, ByteTransforms.GetString(1140)).ToString(), LookupString(1170)))
                   continue;
                 if (!(current[(string) LookupString(1140)].ToString() != (string) LookupString(1180)))
                   continue;
-                bool flag = true;
-                if (current[(string) LookupString(1096)] != null && StringEquals((object) GetManagementProperty((object) current, LookupString(1096)).ToString(), LookupString(1274)))
-                  flag = false;
-                if (!flag)
+                bool include = true;
+                if (current[(string) LookupString(1096)] != null && StringEquals(GetManagementProperty(current, LookupString(1096)).ToString(), LookupString(1274)))
+                  include = false;
+                if (!include)
                   continue;
-                if (GetManagementProperty((object) current, LookupString(1308)) == null)
+                if (GetManagementProperty(current, LookupString(1308)) == null)
                   continue;
-                object obj = GetManagementProperty((object) current, LookupString(1308));
-                if (obj == null)
+                object value = GetManagementProperty(current, LookupString(1308));
+                if (value == null)
                   continue;
-                if (StringEquals((object) obj.ToString().Trim(), (object) string.Empty))
+                if (StringEquals(value.ToString().Trim(), string.Empty))
                   continue;
                 // A value whose first character is code 31 is skipped. That is checked on the
                 // untrimmed text, while emptiness is checked after trimming.
-                if (GetCharAt((object) obj.ToString(), 0) == IntToChar(31))
+                if (GetCharAt(value.ToString(), 0) == IntToChar(31))
                   continue;
-                string s = obj.ToString().Trim();
-                if (GetStringLength((object) s) <= 0)
+                string segment = value.ToString().Trim();
+                if (GetStringLength(segment) <= 0)
                   continue;
-                byte[] bytes6 = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), (object) s));
-                s = bytes6[3].ToString(ByteTransforms.GetString(996));
-                s = (string) ConcatStrings((object) s, (object) bytes6[11].ToString((string) LookupString(996)));
-                s = (string) ToUpperText((object) s);
-                if (!ListContains((object) KnownSegments, (object) s))
-                  AddToList((object) KnownSegments, (object) s);
+                byte[] valueBytes = (byte[]) TransformBytes(EncodeString(GetUnicodeEncoding(), segment));
+                segment = valueBytes[3].ToString(ByteTransforms.GetString(996));
+                segment = (string) ConcatStrings(segment, valueBytes[11].ToString((string) LookupString(996)));
+                segment = (string) ToUpperText(segment);
+                if (!ListContains(KnownSegments, segment))
+                  AddToList(KnownSegments, segment);
               }
             }
-            ManagementObjectCollection collection = (ManagementObjectCollection) QueryManagementObjects((object) new ManagementObjectSearcher((string) LookupString(1336)));
-            ManagementObjectCollection.ManagementObjectEnumerator adapterEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator) GetManagementEnumerator((object) collection);
+            ManagementObjectCollection collection = (ManagementObjectCollection) QueryManagementObjects(new ManagementObjectSearcher((string) LookupString(1336)));
+            ManagementObjectCollection.ManagementObjectEnumerator adapterEnumerator = (ManagementObjectCollection.ManagementObjectEnumerator) GetManagementEnumerator(collection);
             try
             {
-              while (MoveNextManagement((object) adapterEnumerator))
+              while (MoveNextManagement(adapterEnumerator))
               {
-                ManagementObject current = (ManagementObject) GetManagementCurrent((object) adapterEnumerator);
-                if (GetManagementProperty((object) current, LookupString(1308)) == null)
+                ManagementObject current = (ManagementObject) GetManagementCurrent(adapterEnumerator);
+                if (GetManagementProperty(current, LookupString(1308)) == null)
                   continue;
-                object obj = GetManagementProperty((object) current, (object) ByteTransforms.GetString(1308));
-                if (obj == null)
+                object value = GetManagementProperty(current, ByteTransforms.GetString(1308));
+                if (value == null)
                   continue;
-                if (StringEquals((object) obj.ToString(), (object) string.Empty) || obj.ToString()[0] == IntToChar(31))
+                if (StringEquals(value.ToString(), string.Empty) || value.ToString()[0] == IntToChar(31))
                   continue;
                 // String 320 is removed after trimming. A value that becomes empty through this is
                 // dropped by the length check below.
-                string str = (string) ReplaceText(TrimText((object) obj.ToString()), (object) ByteTransforms.GetString(320), (object) "");
-                if (GetStringLength((object) str) <= 0)
+                string segment = (string) ReplaceText(TrimText(value.ToString()), ByteTransforms.GetString(320), "");
+                if (GetStringLength(segment) <= 0)
                   continue;
-                byte[] bytes6 = (byte[]) TransformBytes(EncodeString((object) Encoding.Unicode, (object) str));
-                str = bytes6[3].ToString(ByteTransforms.GetString(996));
-                str = (string) ConcatStrings((object) str, (object) bytes6[11].ToString((string) LookupString(996)));
-                str = (string) ToUpperText((object) str);
-                if (!KnownSegments.Contains((object) str))
-                  AddToList((object) KnownSegments, (object) str);
+                byte[] valueBytes = (byte[]) TransformBytes(EncodeString(Encoding.Unicode, segment));
+                segment = valueBytes[3].ToString(ByteTransforms.GetString(996));
+                segment = (string) ConcatStrings(segment, valueBytes[11].ToString((string) LookupString(996)));
+                segment = (string) ToUpperText(segment);
+                if (!KnownSegments.Contains(segment))
+                  AddToList(KnownSegments, segment);
               }
             }
             finally
             {
               if (adapterEnumerator != null)
-                DisposeObject((object) adapterEnumerator);
+                DisposeObject(adapterEnumerator);
             }
           }
           catch
@@ -210,45 +210,45 @@ namespace pLdwZPwK1eRUE1aNPf
       {
         // An empty cache means the key has not been built yet. The fallback value from the catch
         // is cached too, so a failure is never retried.
-        if (GetStringLength((object) CachedValue) > 0)
+        if (GetStringLength(CachedValue) > 0)
           return CachedValue;
         try
         {
           // The same assembled text feeds both the SHA-256 bytes and the CRC bytes.
-          string str = (string) BuildConfig(true, true, true, false);
-          byte[] hashBytes = (byte[]) ConvertToBytes((object) str);
+          string text = (string) AssembleText(true, true, true, false);
+          byte[] hashBytes = (byte[]) ComputeSha256(text);
           // The CRC state is initialized before ComputeAsciiHash runs on the text, so this call
           // must stay ahead of it.
-          ReleaseHandles();
-          byte[] checksumBytes = (byte[]) ParseHexBytes((object) str);
-          str = "";
+          ResetCrc32();
+          byte[] checksumBytes = (byte[]) ComputeCrc32(text);
+          text = "";
           // The checksum bytes come first and the hash bytes follow. Only the first 20 characters
           // survive, so with two-character formatting they come from a 4-byte checksum plus 6 hash
           // bytes.
           for (int index = 0; index < checksumBytes.Length; ++index)
-            str = (string) ConcatStrings((object) str, (object) checksumBytes[index].ToString((string) LookupString(996)));
+            text = (string) ConcatStrings(text, checksumBytes[index].ToString((string) LookupString(996)));
           for (int index = 0; index < hashBytes.Length; ++index)
-            str = (string) ConcatStrings((object) str, (object) hashBytes[index].ToString((string) LookupString(996)));
+            text = (string) ConcatStrings(text, hashBytes[index].ToString((string) LookupString(996)));
           // Fewer than 20 characters would make Substring throw, and the key would become the
           // fallback.
-          str = (string) SubstringOf((object) str, 0, 20);
+          text = (string) SubstringOf(text, 0, 20);
           // The 20 characters are split into five groups of four, with string 990 between them.
           // For example, "0123456789ABCDEFGHIJ" becomes 0123, 4567, 89AB, CDEF and GHIJ joined by
           // that separator.
-          string[] strArray = new string[9]
+          string[] groups = new string[9]
           {
-            (string) SubstringOf((object) str, 0, 4),
+            (string) SubstringOf(text, 0, 4),
             ByteTransforms.GetString(990),
-            (string) SubstringOf((object) str, 4, 4),
+            (string) SubstringOf(text, 4, 4),
             (string) LookupString(990),
-            (string) SubstringOf((object) str, 8, 4),
+            (string) SubstringOf(text, 8, 4),
             (string) LookupString(990),
-            (string) SubstringOf((object) str, 12, 4),
+            (string) SubstringOf(text, 12, 4),
             (string) LookupString(990),
-            (string) SubstringOf((object) str, 16, 4)
+            (string) SubstringOf(text, 16, 4)
           };
-          str = (string) JoinParts((object) strArray);
-          CachedValue = str;
+          text = (string) JoinParts(groups);
+          CachedValue = text;
         }
         catch
         {
@@ -284,26 +284,26 @@ namespace pLdwZPwK1eRUE1aNPf
       /// read the same value.
       /// </summary>
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal static object LookupString(int id) => (object) ByteTransforms.GetString(id);
+      internal static object LookupString(int id) => ByteTransforms.GetString(id);
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal static object BuildConfig(
+      internal static object AssembleText(
         bool first,
         bool second,
         bool third,
         bool fourth)
       {
-        return (object) LicenseCore.BuildAssembledText(first, second, third, fourth);
+        return LicenseCore.BuildAssembledText(first, second, third, fourth);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal static object ConvertToBytes(object text)
+      internal static object ComputeSha256(object text)
       {
-        return (object) LicenseCore.ComputeUnicodeSha256((string) text);
+        return LicenseCore.ComputeUnicodeSha256((string) text);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal static void ReleaseHandles()
+      internal static void ResetCrc32()
       {
         // This only delegates. The reset has to happen before each CRC computation in
         // BuildHostKey.
@@ -311,27 +311,27 @@ namespace pLdwZPwK1eRUE1aNPf
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
-      internal static object ParseHexBytes(object text)
+      internal static object ComputeCrc32(object text)
       {
-        return (object) LicenseCore.Crc32.ComputeAsciiHash((string) text);
+        return LicenseCore.Crc32.ComputeAsciiHash((string) text);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal static object ConcatStrings(object first, object second)
       {
-        return (object) string.Concat((string) first, (string) second);
+        return string.Concat((string) first, (string) second);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal static object SubstringOf(object text, int start, int length)
       {
-        return (object) ((string) text).Substring(start, length);
+        return ((string) text).Substring(start, length);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]
       internal static object JoinParts(object parts)
       {
-        return (object) string.Concat((string[]) parts);
+        return string.Concat((string[]) parts);
       }
 
       [MethodImpl(MethodImplOptions.NoInlining)]

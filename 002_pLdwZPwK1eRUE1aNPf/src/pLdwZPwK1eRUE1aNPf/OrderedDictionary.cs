@@ -155,7 +155,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 this.hashTable.CopyTo(array, index);
             }
 
-            public void Insert2(int index, object key, object value)
+            public void Insert(int index, object key, object value)
             {
                 // An index equal to Count appends. For example, with Count 3, index 3 places the
                 // entry last. A duplicate key throws from hashTable.Add before entries changes.
@@ -173,7 +173,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 this.entries.RemoveAt(this.IndexOfKey(key));
             }
 
-            public void RemoveAt2(int index)
+            public void RemoveAt(int index)
             {
                 if (index >= this.Count)
                 {

@@ -92,7 +92,7 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static byte[] ComputeHash3(byte[] data) {
+        public static byte[] ComputeHash(byte[] data) {
             if (!initialized) {
                 // Guards against an empty, all-zero table that would give wrong checksums without
                 // any error.
@@ -132,7 +132,7 @@ internal sealed partial class LicenseCore {
             // A null string or encoding throws here. Under ASCII, characters above 127 become '?'
             // before hashing.
             byte[] bytes = o.GetBytes(e);
-            return ComputeHash3(bytes);
+            return ComputeHash(bytes);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -11,7 +11,7 @@ internal sealed partial class LicenseCore {
         /// InvalidCastException at the call, not at compile time.
         /// </summary>
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadBytes2(object e, int o) {
+        internal static object ReadBytes(object e, int o) {
             // Can return fewer than o bytes when the stream ends early; callers must check the
             // length.
             return ((BinaryReader)e).ReadBytes(o);
@@ -28,7 +28,7 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ReadLine2(object e) {
+        internal static object ReadLine(object e) {
             // Returns null at end of input, which callers use as the stop signal.
             return ((TextReader)e).ReadLine();
         }
@@ -66,7 +66,7 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ToCharArray2(object e) {
+        internal static object ToCharArray(object e) {
             return ((string)e).ToCharArray();
         }
 

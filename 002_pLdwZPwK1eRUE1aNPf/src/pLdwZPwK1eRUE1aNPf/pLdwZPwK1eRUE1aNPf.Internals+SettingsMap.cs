@@ -70,7 +70,7 @@ internal sealed partial class LicenseCore {
         [SpecialName]
         public string GetValue(string e) {
             // Returns null for a key that was never read.
-            return (string)entries[(object)e];
+            return (string)entries[e];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
