@@ -30,7 +30,7 @@ namespace pLdwZPwK1eRUE1aNPf
             /// <summary>
             /// The section's default value starts as null.
             /// </summary>
-            public LicenseRecord(string e) : this(e, default(string))
+            public LicenseRecord(string name) : this(name, default(string))
             {
             }
 
@@ -46,82 +46,82 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 return entries.Count;
             }
-            public string GetValue(string e)
+            public string GetValue(string key)
             {
                 // Stays null when the key is absent, so callers cannot tell a missing key from a
                 // stored null value.
-                var o = default(string);
-                if (ContainsKey(e))
+                var value = default(string);
+                if (ContainsKey(key))
                 {
-                    var @as = (IniEntry)entries[e];
-                    o = @as.GetValue();
+                    var entry = (IniEntry)entries[key];
+                    value = entry.GetValue();
                 }
-                return o;
+                return value;
             }
-            public IniEntry GetEntryAt(int e)
+            public IniEntry GetEntryAt(int index)
             {
-                return (IniEntry)entries.GetEntryAt(e);
+                return (IniEntry)entries.GetEntryAt(index);
             }
             public string[] GetKeys()
             {
-                var e = new System.Collections.ArrayList();
-                for (var @as = 0; @as < entries.Count; @as++)
+                var keys = new System.Collections.ArrayList();
+                for (var i = 0; i < entries.Count; i++)
                 {
-                    var o = (IniEntry)entries.GetEntryAt(@as);
+                    var entry = (IniEntry)entries.GetEntryAt(i);
                     // Only Default entries are listed, so pseudo comment lines never appear among
                     // the keys.
-                    if (o.GetKind() == LineKind.Default)
-                        e.Add(o.Name);
+                    if (entry.GetKind() == LineKind.Default)
+                        keys.Add(entry.Name);
                 }
-                var by = new string[e.Count];
-                e.CopyTo(by, 0);
-                return by;
+                var result = new string[keys.Count];
+                keys.CopyTo(result, 0);
+                return result;
             }
-            public bool ContainsKey(string e)
+            public bool ContainsKey(string key)
             {
                 // A key counts as present only when the lookup yields a non-null entry.
-                return (entries[e] != default(object));
+                return (entries[key] != default(object));
             }
-            public void SetValue(string e, string o, string @as)
+            public void SetValue(string key, string value, string comment)
             {
-                var by = default(IniEntry);
+                var entry = default(IniEntry);
                 // An existing entry is updated in place, so it keeps its position among the
                 // entries.
-                if (!(ContainsKey(e)))
+                if (!(ContainsKey(key)))
                 {
-                    by = new IniEntry(e, o, LineKind.Default, @as);
-                    entries.Add(e, by);
+                    entry = new IniEntry(key, value, LineKind.Default, comment);
+                    entries.Add(key, entry);
                 }
                 else
                 {
-                    by = (IniEntry)entries[e];
-                    by.SetValue(o);
-                    by.SetComment(@as);
+                    entry = (IniEntry)entries[key];
+                    entry.SetValue(value);
+                    entry.SetComment(comment);
                 }
             }
-            public void AppendValue(string e, string o)
+            public void AppendValue(string key, string value)
             {
-                var @as = default(IniEntry);
-                if (!(ContainsKey(e)))
+                var entry = default(IniEntry);
+                if (!(ContainsKey(key)))
                 {
-                    @as = new IniEntry(e, o, LineKind.Default, default(string));
-                    entries.Add(e, @as);
+                    entry = new IniEntry(key, value, LineKind.Default, default(string));
+                    entries.Add(key, entry);
                 }
                 else
                 {
-                    @as = (IniEntry)entries[e];
-                    @as.SetValue(o);
+                    entry = (IniEntry)entries[key];
+                    entry.SetValue(value);
                     // An existing entry's comment is cleared, as a new entry starts with none.
-                    @as.SetComment(default(string));
+                    entry.SetComment(default(string));
                 }
             }
-            public void LogUpdate(string e)
+            public void LogUpdate(string comment)
             {
                 // Pseudo keys are "prj" plus the running count, so three calls add "prj0", "prj1"
                 // and "prj2". The count only advances after the add returns.
-                var o = "prj" + updateCount;
-                var @as = new IniEntry(o, default(string), LineKind.Pseudo, e);
-                entries.Add(o, @as);
+                var key = "prj" + updateCount;
+                var entry = new IniEntry(key, default(string), LineKind.Pseudo, comment);
+                entries.Add(key, entry);
                 updateCount++;
             }
             public void LogUpdateDefault()
@@ -129,23 +129,23 @@ namespace pLdwZPwK1eRUE1aNPf
                 // Adds a pseudo line with a null comment.
                 this.LogUpdate(default(string));
             }
-            public void RemoveKey(string e)
+            public void RemoveKey(string key)
             {
                 // Removing an absent key does nothing.
-                if (ContainsKey(e))
-                    entries.Remove(e);
+                if (ContainsKey(key))
+                    entries.Remove(key);
             }
         }
         internal class IRecordVisitor : System.Collections.ICollection, System.Collections.IEnumerable
         {
             private OrderedDictionary sectionTable;
-            public LicenseRecord GetSectionAt(int e)
+            public LicenseRecord GetSectionAt(int index)
             {
-                return (LicenseRecord)sectionTable.GetEntryAt(e);
+                return (LicenseRecord)sectionTable.GetEntryAt(index);
             }
-            public LicenseRecord GetSection(string e)
+            public LicenseRecord GetSection(string name)
             {
-                return (LicenseRecord)sectionTable[e];
+                return (LicenseRecord)sectionTable[name];
             }
             public int Count
             {
@@ -159,28 +159,28 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 get { return sectionTable.IsSynchronized; }
             }
-            public void AddSection(LicenseRecord e)
+            public void AddSection(LicenseRecord section)
             {
                 // Section names must be unique, so a duplicate throws before the table changes.
-                if (sectionTable.Contains(e.Name))
+                if (sectionTable.Contains(section.Name))
                     throw new ArgumentException("Error: Key Exists");
-                sectionTable.Add(e.Name, e);
+                sectionTable.Add(section.Name, section);
             }
-            public void RemoveSection(string e)
+            public void RemoveSection(string name)
             {
-                sectionTable.Remove(e);
+                sectionTable.Remove(name);
             }
-            public void CopyTo(System.Array e, int o)
+            public void CopyTo(System.Array array, int index)
             {
-                sectionTable.CopyTo(e, o);
+                sectionTable.CopyTo(array, index);
             }
-            public void CopyToSectionArray(LicenseCore.LicenseRecord[] e, int o)
+            public void CopyToSectionArray(LicenseCore.LicenseRecord[] array, int index)
             {
-                ((ICollection)sectionTable).CopyTo(e, o);
+                ((ICollection)sectionTable).CopyTo(array, index);
             }
             public IEnumerator GetEnumerator()
             {
-                return (IEnumerator)sectionTable.GetOrderedEnumerator();
+                return sectionTable.GetOrderedEnumerator();
             }
             public IRecordVisitor()
             {
@@ -203,24 +203,24 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 return this.indentLevel;
             }
-            public void SetIndent(int e)
+            public void SetIndent(int level)
             {
                 // Rejects negative levels before any state changes. The space run is rebuilt to
                 // match, so level 3 gives three spaces and level 0 gives an empty run.
-                if (e < 0)
+                if (level < 0)
                     throw new System.ArgumentException("Out of range");
-                indentLevel = e;
+                indentLevel = level;
                 lineBuffer.Remove(0, lineBuffer.Length);
-                for (var o = 0; o < e; o++)
+                for (var i = 0; i < level; i++)
                     lineBuffer.Append(' ');
             }
             public bool GetCompact()
             {
                 return isQuoting;
             }
-            public void SetCompact(bool e)
+            public void SetCompact(bool value)
             {
-                isQuoting = e;
+                isQuoting = value;
             }
         }
     }

@@ -99,7 +99,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 this.items = new ArrayList();
             }
 
-            public CipherPayload(Stream e) : this(new StreamReader(e))
+            public CipherPayload(Stream stream) : this(new StreamReader(stream))
             {
             }
 

@@ -9,28 +9,28 @@ internal sealed partial class LicenseCore {
         private ArrayList items;
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public CipherPayload(TextReader e) : this(e, default(ParseState)) {
+        public CipherPayload(TextReader reader) : this(reader, default(ParseState)) {
             ReportFailure();
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public CipherPayload(TextReader e, ParseState o) {
+        public CipherPayload(TextReader reader, ParseState style) {
             AppInitializer.Startup.Initialize();
             scanner = new IRecordVisitor();
             items = new ArrayList();
             InitializeInstance(this);
             // Reading the entry must come after scanner and items exist, because ParseLine fills
             // them.
-            ParseLine(ReadEntry(e, o));
+            ParseLine(ReadEntry(reader, style));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public CipherPayload(IniLineReader e) {
+        public CipherPayload(IniLineReader reader) {
             ReportFailure();
             scanner = new IRecordVisitor();
             items = new ArrayList();
             InitializeInstance(this);
-            ParseLine(e);
+            ParseLine(reader);
         }
     }
 }

@@ -72,7 +72,7 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void ComputeFromInt(int value) {
+        public static void SetPolynomialFromInt(int value) {
             // Reinterprets the int's bits as unsigned, so -306674912 gives 0xEDB88320.
             byte[] bytes = BitConverter.GetBytes(value);
             uint polynomial = BitConverter.ToUInt32(bytes, 0);
@@ -80,10 +80,9 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static void SetPolynomialFromLong(long e) {
-            // Keeps only the low 32 bits; higher bits of e are dropped.
-            uint e2 = (uint)(e & 0xFFFFFFFFu);
-            SetPolynomial(e2);
+        public static void SetPolynomialFromLong(long value) {
+            // Keeps only the low 32 bits; higher bits of value are dropped.
+            SetPolynomial((uint)(value & 0xFFFFFFFFu));
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -112,8 +111,8 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static byte[] ComputeAsciiHash(string e) {
-            return (byte[])ComputeBoxedTextHash(e, Encoding.ASCII);
+        public static byte[] ComputeAsciiHash(string text) {
+            return (byte[])ComputeBoxedTextHash(text, Encoding.ASCII);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -128,10 +127,10 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        public static byte[] ComputeTextHash(string e, Encoding o) {
+        public static byte[] ComputeTextHash(string text, Encoding encoding) {
             // A null string or encoding throws here. Under ASCII, characters above 127 become '?'
             // before hashing.
-            byte[] bytes = o.GetBytes(e);
+            byte[] bytes = encoding.GetBytes(text);
             return ComputeHash(bytes);
         }
 
@@ -142,25 +141,25 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void InitializeTable(uint e) {
-            SetPolynomial(e);
+        internal static void InitializeTable(uint polynomial) {
+            SetPolynomial(polynomial);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ResolveText(int e) {
+        internal static object ResolveText(int id) {
             return dufOQLVV1RChLJ7BUS.ByteTransforms
-            .GetString(e);
+            .GetString(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object UIntToBytes(uint e) {
-            return BitConverter.GetBytes(e);
+        internal static object UIntToBytes(uint value) {
+            return BitConverter.GetBytes(value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ComputeBoxedTextHash(object e, object o) {
+        internal static object ComputeBoxedTextHash(object text, object encoding) {
             return ComputeTextHash(
-            (string)e, (Encoding)o);
+            (string)text, (Encoding)encoding);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]

@@ -68,9 +68,9 @@ internal sealed partial class LicenseCore {
 
         [MethodImpl(MethodImplOptions.NoInlining)]
         [SpecialName]
-        public string GetValue(string e) {
+        public string GetValue(string key) {
             // Returns null for a key that was never read.
-            return (string)entries[e];
+            return (string)entries[key];
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -85,28 +85,28 @@ internal sealed partial class LicenseCore {
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object ResolveLiteral(int e) {
-            return dufOQLVV1RChLJ7BUS.ByteTransforms.GetString(e);
+        internal static object ResolveLiteral(int id) {
+            return dufOQLVV1RChLJ7BUS.ByteTransforms.GetString(id);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object RegexSplit(object e, object o, int a) {
-            return ((Regex)e).Split((string)o, a);
+        internal static object RegexSplit(object regex, object input, int count) {
+            return ((Regex)regex).Split((string)input, count);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static bool ContainsKey(object e, object o) {
-            return ((Hashtable)e).Contains(o);
+        internal static bool ContainsKey(object table, object key) {
+            return ((Hashtable)table).Contains(key);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static object RegexReplace(object e, object o, object a) {
-            return ((Regex)e).Replace((string)o, (string)a);
+        internal static object RegexReplace(object regex, object input, object replacement) {
+            return ((Regex)regex).Replace((string)input, (string)replacement);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        internal static void AddEntry(object e, object o, object a) {
-            ((Hashtable)e).Add(o, a);
+        internal static void AddEntry(object table, object key, object value) {
+            ((Hashtable)table).Add(key, value);
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
