@@ -25,20 +25,20 @@ Console.WriteLine($"stand-in identity provider {idp.Address}, stand-in collector
 var collection = new ServiceCollection();
 if (args.Length > 1)
     collection.Configure<CredentialsOptions>(o => { o.LoginOverride = args[0]; o.PasswordHashOverride = args[1]; });
-using var services = collection
+using var serviceProvider = collection
     .AddOAuth(() => idp.Address.ToString())
     .AddOtlpAuth()
     .AddMetricsStaticInfo()
     .AddOtlpMetrics(() => collector.Address + "v1/metrics", builder => builder.AddMeter(meter.Name))
     .BuildServiceProvider();
 
-var token = new JwtSecurityToken(await services.GetRequiredService<ITokenGenerator>().GetToken());
+var token = new JwtSecurityToken(await serviceProvider.GetRequiredService<ITokenGenerator>().GetToken());
 Console.WriteLine($"token: subject {token.Subject}, scope {token.Payload["scope"]}, expires {token.ValidTo:u}");
-Console.WriteLine($"user id: {services.GetRequiredService<IMetricsStaticInfo>().UserId ?? "(none: nobody signed in)"}");
+Console.WriteLine($"user id: {serviceProvider.GetRequiredService<IMetricsStaticInfo>().UserId ?? "(none: nobody signed in)"}");
 
-var provider = services.GetRequiredService<MeterProvider>();
+var meterProvider = serviceProvider.GetRequiredService<MeterProvider>();
 meter.CreateCounter<long>("example.actions").Add(3);
-provider.ForceFlush();
+meterProvider.ForceFlush();
 foreach (var export in collector.Exports)
     Console.WriteLine($"collector got: metrics [{string.Join(", ", export.MetricNames)}], Authorization {export.Authorization?[..27]}..." +
         $" (the bearer token above: {export.Authorization == "Bearer " + token.RawData})");

@@ -39,9 +39,8 @@ namespace pLdwZPwK1eRUE1aNPf
 				byte[] raw = new byte[GetStreamLength(file)];
 				ReadStream(file, raw, 0, raw.Length);
 				CloseStream(file);
-				byte[] data = raw;
 				MemoryStream source = new MemoryStream();
-				source.Write(data, 0, data.Length);
+				source.Write(raw, 0, raw.Length);
 				LicenseCore engine = new LicenseCore();
 				byte[] decrypted = (byte[])DecryptWith(engine, source, true);
 				MemoryStream buffer = new MemoryStream(decrypted.Length);
@@ -86,9 +85,8 @@ namespace pLdwZPwK1eRUE1aNPf
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public void Encrypt(byte[] data)
 			{
-				byte[] input = data;
 				MemoryStream source = new MemoryStream();
-				WriteStream(source, input, 0, input.Length);
+				WriteStream(source, data, 0, data.Length);
 				LicenseCore engine = new LicenseCore();
 				byte[] decrypted = engine.DecryptStreamToBytes(source, true);
 				MemoryStream buffer = new MemoryStream(decrypted.Length);
@@ -317,15 +315,13 @@ namespace pLdwZPwK1eRUE1aNPf
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static bool AlwaysTrue()
 			{
-				bool flag = true;
-				return flag;
+				return true;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			internal static bool AlwaysFalse()
 			{
-				bool flag = false;
-				return flag;
+				return false;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]

@@ -402,7 +402,7 @@ namespace pLdwZPwK1eRUE1aNPf
 		}
 
 		/// <summary>
-		/// Reads a CVS file.
+		/// The line parsing of the reader.
 		/// </summary>
 		internal partial class IniLineReader : IDisposable
 		{
@@ -470,7 +470,7 @@ namespace pLdwZPwK1eRUE1aNPf
 			}
 
 			/// <summary>
-			/// Read the colunm value.
+			/// Reads the value after the separator.
 			/// </summary>
 			private void ReadQuotedField()
 			{
@@ -699,9 +699,9 @@ namespace pLdwZPwK1eRUE1aNPf
 				Array.Copy(source, sourceIndex, destination, destinationIndex, length);
 			}
 
-			internal static void DisposeReader(IniLineReader csvReader, bool disposing)
+			internal static void DisposeReader(IniLineReader reader, bool disposing)
 			{
-				csvReader.Dispose(disposing);
+				reader.Dispose(disposing);
 			}
 
 			internal static int GetBuilderLength(StringBuilder builder)

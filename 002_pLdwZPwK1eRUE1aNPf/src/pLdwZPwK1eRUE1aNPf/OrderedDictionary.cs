@@ -161,7 +161,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 // entry last. A duplicate key throws from hashTable.Add before entries changes.
                 if (index > this.Count)
                 {
-                    throw new ArgumentOutOfRangeException(ByteTransforms.Qim2yZOru(3416) as string);
+                    throw new ArgumentOutOfRangeException(ByteTransforms.Qim2yZOru(3416));
                 }
                 this.hashTable.Add(key, value);
                 this.entries.Insert(index, new DictionaryEntry(key, value));
@@ -177,7 +177,7 @@ namespace pLdwZPwK1eRUE1aNPf
             {
                 if (index >= this.Count)
                 {
-                    throw new ArgumentOutOfRangeException(ByteTransforms.Qim2yZOru(3416) as string);
+                    throw new ArgumentOutOfRangeException(ByteTransforms.Qim2yZOru(3416));
                 }
                 // The key is read from entries before RemoveAt, so hashTable drops the matching
                 // key.

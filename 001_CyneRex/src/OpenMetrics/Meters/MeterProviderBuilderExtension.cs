@@ -9,8 +9,7 @@ namespace OpenMetrics.Meters
     public static class MeterProviderBuilderExtension
     {
         /// <summary>
-        /// Adds only the meter name; the meter itself is created wherever
-        /// DiagnosticsHardwareMetrics is defined.
+        /// Adds only the meter name; the meter itself is DiagnosticsHardwareMetrics.Meter.
         /// </summary>
         public static MeterProviderBuilder AddDiagnosticsHardwareInfoMetrics(this MeterProviderBuilder @this) => 
             @this.AddMeter(DiagnosticsHardwareMetrics.Meter.Name);

@@ -16,11 +16,11 @@ namespace CyneRex.OpenMetrics.Autorization
              var idpOptions = new IdPOptions();
              idpOptions.SetUri(new Uri(url?.Invoke()));
              services.AddIdPTokenGetter(idpOptions, 
-                 httpClientBuilderOptions: cfProxyClient =>
+                 httpClientBuilderOptions: cfProxyClientBuilder =>
                  {
                      // Attaches the access handler to every request on the identity-provider
                      // client.
-                     cfProxyClient.AddHttpMessageHandler<CfAccessMessageHandler>();
+                     cfProxyClientBuilder.AddHttpMessageHandler<CfAccessMessageHandler>();
                  }
             );
 
