@@ -192,14 +192,14 @@ namespace pLdwZPwK1eRUE1aNPf
             private int indentLevel;
             private bool isQuoting;
             private LicenseCore.WriterState state;
-            private char indent;
-            private char marker;
+            private char commentChar;
+            private char separator;
             private TextWriter writer;
             private string newLine;
-            private StringBuilder lineBuffer;
+            private StringBuilder indentText;
             private Stream baseStream;
             private bool isDisposed;
-            public int GetIndent2()
+            public int GetIndent()
             {
                 return this.indentLevel;
             }
@@ -210,9 +210,9 @@ namespace pLdwZPwK1eRUE1aNPf
                 if (level < 0)
                     throw new System.ArgumentException("Out of range");
                 indentLevel = level;
-                lineBuffer.Remove(0, lineBuffer.Length);
+                indentText.Remove(0, indentText.Length);
                 for (var i = 0; i < level; i++)
-                    lineBuffer.Append(' ');
+                    indentText.Append(' ');
             }
             public bool GetCompact()
             {

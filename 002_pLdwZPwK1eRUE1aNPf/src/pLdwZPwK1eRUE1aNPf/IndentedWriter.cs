@@ -18,9 +18,9 @@ namespace pLdwZPwK1eRUE1aNPf
                 writer = textWriter;
                 baseStream = textWriter is StreamWriter ? (Stream)GetStreamWriterBaseStream(textWriter) : null;
                 newLine = textWriter.NewLine;
-                lineBuffer = new StringBuilder();
-                indent = ';';
-                marker = '=';
+                indentText = new StringBuilder();
+                commentChar = ';';
+                separator = '=';
                 state = WriterState.Start;
             }
 
@@ -29,24 +29,24 @@ namespace pLdwZPwK1eRUE1aNPf
                 return state;
             }
 
-            public char GetIndent()
+            public char GetCommentChar()
             {
-                return indent;
+                return commentChar;
             }
 
-            public void SetIndent(char value)
+            public void SetCommentChar(char value)
             {
-                indent = value;
+                commentChar = value;
             }
 
-            public char GetMarker()
+            public char GetSeparator()
             {
-                return marker;
+                return separator;
             }
 
-            public void SetMarker(char value)
+            public void SetSeparator(char value)
             {
-                marker = value;
+                separator = value;
             }
 
             public Stream GetBaseStream()
@@ -96,9 +96,9 @@ namespace pLdwZPwK1eRUE1aNPf
                 object[] parts = new object[5];
                 parts[0] = key;
                 parts[1] = LookupString(320);
-                // The marker separates key and value and can be changed between calls, so lines
-                // already written keep the marker that was current then.
-                parts[2] = marker;
+                // The separator between key and value can be changed between calls, so lines
+                // already written keep the separator that was current then.
+                parts[2] = separator;
                 parts[3] = LookupString(320);
                 parts[4] = FormatValue(value);
                 WriteRawLine((string)ConcatArray(parts));
@@ -110,7 +110,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 object[] parts = new object[6];
                 parts[0] = key;
                 parts[1] = LookupString(320);
-                parts[2] = marker;
+                parts[2] = separator;
                 parts[3] = LookupString(320);
                 parts[4] = FormatValue(value);
                 parts[5] = FormatLiteral(comment);
@@ -140,9 +140,9 @@ namespace pLdwZPwK1eRUE1aNPf
                 }
                 if (text != null)
                 {
-                    // Text lines are prefixed with the indent character, so changing it with
-                    // SetIndent also changes how free-text lines and trailing comments begin.
-                    WriteRawLine((string)ConcatObjects(indent, LookupString(320), text));
+                    // Text lines are prefixed with the comment character, so changing it with
+                    // SetCommentChar also changes how free-text lines and trailing comments begin.
+                    WriteRawLine((string)ConcatObjects(commentChar, LookupString(320), text));
                 }
                 else
                 {
@@ -226,7 +226,7 @@ namespace pLdwZPwK1eRUE1aNPf
                 }
                 object[] parts = new object[4];
                 parts[0] = LookupString(320);
-                parts[1] = indent;
+                parts[1] = commentChar;
                 parts[2] = LookupString(320);
                 parts[3] = comment;
                 return string.Concat(parts);
@@ -234,9 +234,9 @@ namespace pLdwZPwK1eRUE1aNPf
 
             private void WriteToOutput(string text)
             {
-                // Every line is written after the current contents of lineBuffer, so anything left
+                // Every line is written after the current contents of indentText, so anything left
                 // in that buffer repeats at the start of each line.
-                writer.Write((string)ConcatStrings(lineBuffer.ToString(), text));
+                writer.Write((string)ConcatStrings(indentText.ToString(), text));
             }
 
             private void WriteRawLine(string text)

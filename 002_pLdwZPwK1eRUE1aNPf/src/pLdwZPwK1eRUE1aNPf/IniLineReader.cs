@@ -90,7 +90,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 			private System.IO.TextReader reader;
 
-			private bool endOfInput;
+			private bool ignoreTrailingComments;
 
 			private System.Text.StringBuilder fieldBuffer = new System.Text.StringBuilder();
 
@@ -100,17 +100,17 @@ namespace pLdwZPwK1eRUE1aNPf
 
 			private ReadState state = ReadState.Initial;
 
-			private bool atEnd;
+			private bool hasComment;
 
 			private bool disposed;
 
-			private bool isInEntry;
+			private bool lineContinuation;
 
-			private bool atStart = true;
+			private bool commentAfterValue = true;
 
 			private char[] commentMarkers = new char[1] { ';' };
 
-			private char[] quoteChars = new char[1] { '=' };
+			private char[] separatorChars = new char[1] { '=' };
 
 			public string Name
 			{
@@ -136,9 +136,9 @@ namespace pLdwZPwK1eRUE1aNPf
 			[MethodImpl(MethodImplOptions.NoInlining)]
 			public string GetComment()
 			{
-				// The comment is only exposed once atEnd is set. ClearBuffers resets atEnd, so
-				// each new read starts with a null comment.
-				if (!atEnd)
+				// The comment is only exposed once hasComment is set. ClearBuffers resets
+				// hasComment, so each new read starts with a null comment.
+				if (!hasComment)
 				{
 					return null;
 				}
@@ -158,15 +158,15 @@ namespace pLdwZPwK1eRUE1aNPf
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public bool IsEndOfInput()
+			public bool IgnoresTrailingComments()
 			{
-				return endOfInput;
+				return ignoreTrailingComments;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void SetEndOfInput(bool value)
+			public void SetIgnoreTrailingComments(bool value)
 			{
-				endOfInput = value;
+				ignoreTrailingComments = value;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -176,27 +176,27 @@ namespace pLdwZPwK1eRUE1aNPf
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public bool IsInEntry()
+			public bool AllowsLineContinuation()
 			{
-				return isInEntry;
+				return lineContinuation;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void SetInEntry(bool value)
+			public void SetLineContinuation(bool value)
 			{
-				isInEntry = value;
+				lineContinuation = value;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public bool IsAtStart()
+			public bool AllowsCommentAfterValue()
 			{
-				return atStart;
+				return commentAfterValue;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
-			public void SetAtStart(bool value)
+			public void SetCommentAfterValue(bool value)
 			{
-				atStart = value;
+				commentAfterValue = value;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -298,8 +298,8 @@ namespace pLdwZPwK1eRUE1aNPf
 			public char[] GetSeparators()
 			{
 				// Returns a copy, so changing the result does not alter the reader's separators.
-				char[] array = new char[quoteChars.Length];
-				CopyArray(quoteChars, 0, array, 0, quoteChars.Length);
+				char[] array = new char[separatorChars.Length];
+				CopyArray(separatorChars, 0, array, 0, separatorChars.Length);
 				return array;
 			}
 
@@ -312,7 +312,7 @@ namespace pLdwZPwK1eRUE1aNPf
 				{
 					throw new ArgumentException(ByteTransforms.GetString(2900));
 				}
-				quoteChars = separators;
+				separatorChars = separators;
 			}
 
 			[MethodImpl(MethodImplOptions.NoInlining)]
@@ -347,7 +347,7 @@ namespace pLdwZPwK1eRUE1aNPf
 				lineBuffer.Remove(0, lineBuffer.Length);
 				RemoveFromBuilder(commentBuilder, 0, commentBuilder.Length);
 				currentKind = LineKind.Empty;
-				atEnd = false;
+				hasComment = false;
 			}
 
 			/// <summary>
@@ -411,10 +411,10 @@ namespace pLdwZPwK1eRUE1aNPf
 			/// </summary>
 			private void ReadQuotedValue()
 			{
-				// Sets atEnd before the text is read, so the state already shows a comment was
-				// found.
+				// Sets hasComment before the text is read, so the state already shows a comment
+				// was found.
 				SkipBlanks();
-				atEnd = true;
+				hasComment = true;
 
 				int val;
 				do
@@ -454,7 +454,7 @@ namespace pLdwZPwK1eRUE1aNPf
 				while (!IsQuote(next))
 				{
 					if (IsEndOfRecord(next))
-						throw new IniParseException(this, FormatMessage(GetMessage(2972), quoteChars[0]));
+						throw new IniParseException(this, FormatMessage(GetMessage(2972), separatorChars[0]));
 
 					AppendChar(fieldBuffer, (char)ReadChar());
 					next = PeekChar();
@@ -508,7 +508,7 @@ namespace pLdwZPwK1eRUE1aNPf
 					// to this value: the backslash, the blanks and the newline are all dropped.
 					// Carriage returns in that run are discarded, so CRLF line ends continue as
 					// well.
-					if (isInEntry && val == '\\')
+					if (lineContinuation && val == '\\')
 					{
 						StringBuilder pending = new StringBuilder();
 						pending.Append((char)ReadChar());
@@ -532,9 +532,10 @@ namespace pLdwZPwK1eRUE1aNPf
 						AppendString(lineBuffer, pending.ToString());
 					}
 
-					// Without the parentheses this reads as (atStart && delimiter) || end of
-					// record, so a comment marker only ends the value when atStart is set.
-					if (atStart && IsDelimiter(val) || IsEndOfRecord(val))
+					// Without the parentheses this reads as (commentAfterValue && delimiter) ||
+					// end of record, so a comment marker only ends the value when
+					// commentAfterValue is set.
+					if (commentAfterValue && IsDelimiter(val) || IsEndOfRecord(val))
 						break;
 
 					AppendChar(lineBuffer, (char)ReadChar());
@@ -580,9 +581,9 @@ namespace pLdwZPwK1eRUE1aNPf
 				{
 					if (IsDelimiter(val))
 					{
-						// When endOfInput is set the text after the comment marker is discarded
-						// instead of stored.
-						if (endOfInput)
+						// When ignoreTrailingComments is set the text after the comment marker is
+						// discarded instead of stored.
+						if (ignoreTrailingComments)
 							SkipToEndOfLine();
 						else
 							ReadQuotedValue();
@@ -644,7 +645,7 @@ namespace pLdwZPwK1eRUE1aNPf
 
 			private bool IsQuote(int val)
 			{
-				return ContainsChar(quoteChars, val);
+				return ContainsChar(separatorChars, val);
 			}
 
 			private bool ContainsChar(char[] chars, int val)

@@ -163,7 +163,7 @@ namespace pLdwZPwK1eRUE1aNPf
             /// </summary>
             private void ParseLine(IniLineReader reader)
             {
-                reader.SetEndOfInput(false);
+                reader.SetIgnoreTrailingComments(false);
                 bool inSection = false;
                 LicenseRecord section = null;
                 while (reader.ReadName())
@@ -203,8 +203,9 @@ namespace pLdwZPwK1eRUE1aNPf
 
             /// <summary>
             /// Only builds and configures the reader; nothing is read here. Extended turns
-            /// SetAtStart off and SetInEntry on; ColonSeparated turns SetAtStart off and uses ':'
-            /// as the only separator. Any other state keeps the reader's defaults.
+            /// SetCommentAfterValue off and SetLineContinuation on; ColonSeparated turns
+            /// SetCommentAfterValue off and uses ':' as the only separator. Any other state keeps
+            /// the reader's defaults.
             /// </summary>
             private IniLineReader ReadEntry(TextReader textReader, ParseState state)
             {
@@ -212,12 +213,12 @@ namespace pLdwZPwK1eRUE1aNPf
                 switch (state)
                 {
                     case ParseState.Extended:
-                        reader.SetAtStart(false);
-                        reader.SetInEntry(true);
+                        reader.SetCommentAfterValue(false);
+                        reader.SetLineContinuation(true);
                         break;
 
                     case ParseState.ColonSeparated:
-                        reader.SetAtStart(false);
+                        reader.SetCommentAfterValue(false);
                         reader.SetSeparators(new char[] { ':' });
                         break;
                 }
