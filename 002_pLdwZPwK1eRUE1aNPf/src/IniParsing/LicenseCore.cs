@@ -11,7 +11,7 @@ namespace pLdwZPwK1eRUE1aNPf
     {
 
         [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static string GetBoardSerial2()
+        private static string GetBoardSerial()
         {
 
             // Board serial is cached in SlotText09 behind SlotFlag09; later calls return the
@@ -23,43 +23,43 @@ namespace pLdwZPwK1eRUE1aNPf
                     // Each lookup runs once per process: the flag is set after the first attempt
                     // even when the query throws, so a failed lookup is not retried and the slot
                     // keeps whatever it held before.
-                    string s = (string)GetNestedSource();
+                    string serial = (string)GetNestedSource();
 
                     // A non-empty value from GetNestedSource wins and the management query is
                     // skipped entirely.
-                    if (s.Length == 0)
+                    if (serial.Length == 0)
                     {
-                        s = string.Empty;
+                        serial = string.Empty;
 
-                        ManagementClass mc = new ManagementClass((string)BoxInt(1492));
+                        ManagementClass managementClass = new ManagementClass((string)BoxInt(1492));
 
-                        ManagementObjectCollection m = mc.GetInstances();
+                        ManagementObjectCollection instances = managementClass.GetInstances();
 
-                        foreach (ManagementObject mo in m)
+                        foreach (ManagementObject instance in instances)
                         {
                             // Stops at the first instance that produced a non-empty serial, so
                             // with several instances the result depends on enumeration order.
-                            if (s != string.Empty)
+                            if (serial != string.Empty)
                                 break;
 
                             // A failure on one instance is swallowed so the remaining instances
                             // are still tried.
                             try
                             {
-                                if (GetManagementItem(mo, BoxInt(1562)) != null)
+                                if (GetManagementItem(instance, BoxInt(1562)) != null)
                                 {
                                     // The property read at 1562 is cast to bool and must be true
                                     // before the serial property is taken; a non-bool value throws
                                     // and is caught for that instance only.
-                                    if ((bool)GetManagementItem(mo, ByteTransforms.GetString(1562))
-                                        && mo[(string)BoxInt(1584)] != null
-                                        && GetManagementItem(mo, ByteTransforms.GetString(1584)).ToString().Length > 0)
+                                    if ((bool)GetManagementItem(instance, ByteTransforms.GetString(1562))
+                                        && instance[(string)BoxInt(1584)] != null
+                                        && GetManagementItem(instance, ByteTransforms.GetString(1584)).ToString().Length > 0)
                                     {
                                         // The serial is upper-cased and the string at 1608
                                         // removed, so formatting differences in the same serial
                                         // give one value.
-                                        s = (string)ToUpperCase(mo[ByteTransforms.GetString(1584)].ToString());
-                                        s = s.Replace((string)BoxInt(1608), "");
+                                        serial = (string)ToUpperCase(instance[ByteTransforms.GetString(1584)].ToString());
+                                        serial = serial.Replace((string)BoxInt(1608), "");
                                     }
                                 }
                             }
@@ -67,7 +67,7 @@ namespace pLdwZPwK1eRUE1aNPf
                         }
 
                     }
-                    SlotText09 = s;
+                    SlotText09 = serial;
                 }
                 catch
                 {
@@ -124,19 +124,19 @@ namespace pLdwZPwK1eRUE1aNPf
                 {
                     // Five parts in fixed order: L, separator, M, separator, N. Reordering changes
                     // the combined identifier and any licence tied to it.
-                    var c = new string[5];
+                    var parts = new string[5];
 
-                    c[0] = (string)ResolveKeyMaterialL();
+                    parts[0] = (string)ResolveKeyMaterialL();
 
-                    c[1] = (string)BoxInt(990);
+                    parts[1] = (string)BoxInt(990);
 
-                    c[2] = (string)ResolveKeyMaterialM();
+                    parts[2] = (string)ResolveKeyMaterialM();
 
-                    c[3] = (string)BoxInt(990);
+                    parts[3] = (string)BoxInt(990);
 
-                    c[4] = (string)ResolveKeyMaterialN();
+                    parts[4] = (string)ResolveKeyMaterialN();
 
-                    SlotText11 = (string)ConcatStringArray(c);
+                    SlotText11 = (string)ConcatStringArray(parts);
                 }
                 catch
                 {

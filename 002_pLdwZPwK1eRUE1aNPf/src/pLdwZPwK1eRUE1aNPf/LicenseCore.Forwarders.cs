@@ -90,7 +90,7 @@ namespace pLdwZPwK1eRUE1aNPf
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object ResolveKeyMaterialP() { return QueryMacAddress(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
-		internal static object GetPrimaryItem() { return GetBoardSerial2(); }
+		internal static object GetPrimaryItem() { return GetBoardSerial(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
 		internal static object GetDefaultItem() { return GetComputerUuid(); }
 		[MethodImpl(MethodImplOptions.NoInlining)]
